@@ -1,0 +1,17 @@
+namespace TorvoTo.JallaFen.App.Misc
+{
+    public enum DateTimeComponent
+    {
+        Year,
+
+        Month,
+
+        Day,
+
+        Hour,
+
+        Minute,
+
+        Second
+    }
+}

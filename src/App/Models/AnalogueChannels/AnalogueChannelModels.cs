@@ -1,0 +1,7 @@
+namespace TorvoTo.JallaFen.App.Models.AnalogueChannels
+{
+    public interface IAnalogueChannelModel
+    {
+        bool WrongSENTChannelBinding { get; set; }
+    }
+}

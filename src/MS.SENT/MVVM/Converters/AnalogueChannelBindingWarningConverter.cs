@@ -1,0 +1,13 @@
+using System.Windows;
+using System.Windows.Controls;
+using TorvoTo.JallaFen.App.Models;
+using TorvoTo.JallaFen.App.Views.Transmit.FastFrameTransmitter;
+using TorvoTo.JallaFen.App.Views.Transmit.FastFrameTransmitter.Channels;
+using TorvoTo.JallaFen.Api.Misc;
+
+namespace MS.SENT.MVVM.Converters
+{
+    public class AnalogueChannelBindingWarningConverter
+    {
+    }
+}
