@@ -15,7 +15,7 @@ namespace TorvoTo.JallaFen.App.Models
         public object Clone()
         {
             MemoryStream input = new MemoryStream();
-            DataContractSerializer serializer = new DataContractSerializer(GetType(), null, int.MaxValue, false, true, null);
+            DataContractSerializer serializer = new DataContractSerializer(GetType(), new DataContractSerializerSettings { MaxItemsInObjectGraph = int.MaxValue, IgnoreExtensionDataObject = false, PreserveObjectReferences = true });
             serializer.WriteObject(input, this);
             input.Position = 0;
 

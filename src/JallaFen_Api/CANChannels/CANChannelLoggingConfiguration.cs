@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace TorvoTo.JallaFen.Api.CANChannels
+{
+    [DataContract]
+    public class CANChannelLoggingConfiguration
+    {
+        [DataMember]
+        public bool LoggingEnabled { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace TorvoTo.JallaFen.Api.Misc
+{
+    public enum CANProtocolType : byte
+    {
+        CAN,
+        CANFD
+    }
+}

@@ -1,0 +1,8 @@
+namespace TorvoTo.JallaFen.Api.Misc
+{
+    public enum Direction : byte
+    {
+        RX,
+        TX
+    }
+}

@@ -1,0 +1,8 @@
+namespace TorvoTo.JallaFen.Api.Misc
+{
+    public enum NibbleOrder : byte
+    {
+        Normal,
+        Reversed
+    }
+}
