@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Timers;
 using System.Windows;
-using TorvoTo.JallaFen.App.Annotations;
+using JetBrains.Annotations;
 using Application = System.Windows.Application;
 
 namespace MS.SENT.Models

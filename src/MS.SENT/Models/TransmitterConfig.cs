@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Controls;
 using TorvoTo.JallaFen.App.Models;
-using TorvoTo.JallaFen.App.Views.Transmit.FastFrameTransmitter;
+using static TorvoTo.JallaFen.App.Views.Transmit.FastFrameTransmitter;
 using TorvoTo.JallaFen.Api.Misc;
 
 namespace MS.SENT.Models

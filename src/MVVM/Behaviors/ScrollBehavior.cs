@@ -27,7 +27,7 @@ namespace TorvoTo.JallaFen.App.MVVM
         /// associated <see cref="ScrollViewer"/> will implicitly scroll to its end. 
         /// </summary>
         public readonly static DependencyProperty AutoScrollToEndProperty
-            = DependencyProperty.RegisterAttached(nameof(AutoScrollToEnd),
+            = DependencyProperty.RegisterAttached("AutoScrollToEnd",
                                                   typeof(bool),
                                                   typeof(ScrollBehavior),
                                                   new FrameworkPropertyMetadata(false, ApplyAutoScrollToEndSetting));

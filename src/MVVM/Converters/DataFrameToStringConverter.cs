@@ -57,8 +57,8 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
         {
             var strings = Enviroment.Current.Format switch
             {
-                Format.Decimal => data.Select(x => x.ToString()),
-                Format.Hexa => data.Select(x => x.ToString("X")),
+                Format.Dec => data.Select(x => x.ToString()),
+                Format.Hex => data.Select(x => x.ToString("X")),
                 _ => null
             };
 

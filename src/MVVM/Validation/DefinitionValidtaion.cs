@@ -17,7 +17,7 @@ namespace TorvoTo.JallaFen.App.MVVM.Validation
             {
                 if (!id.HasAttribute<InternalUsageAttribute>())
                 {
-                    if (def.ChannelId == ChannelId.All || def.ChannelId == id)
+                    if (def.ChannelId == ChannelId.Any || def.ChannelId == id)
                     {
                         var result = Validate(def, MainViewModel.Instance.Channels[id]);
                         if (result != null)

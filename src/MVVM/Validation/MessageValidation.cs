@@ -52,12 +52,12 @@ namespace TorvoTo.JallaFen.App.MVVM.Validation
                 //binding group
                 switch (Enviroment.Current.Format)
                 {
-                    case Format.Decimal:
+                    case Format.Dec:
                         if (ushort.TryParse(value.ToString(), out ushort decValue))
                             return Def(decValue);
                         return new ValidationResult(false, "Value " + value + " is not valid.");
                     
-                    case Format.Hexa:
+                    case Format.Hex:
                         if (ushort.TryParse(value.ToString(), NumberStyles.HexNumber, cultureInfo, out ushort hexValue))
                             return Def(hexValue);
                         return new ValidationResult(false, "Value " + value + " is not valid.");

@@ -8,7 +8,7 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
     {
         public object Value { get; set; }
 
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => value == Value;
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => Equals(value, Value);
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) => throw new NotSupportedException();
     }

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using TorvoTo.JallaFen.App.Models;
-using TorvoTo.JallaFen.Api.Extensions;
 using TorvoTo.JallaFen.App.Views.RealTimeFileLogging;
 using DevExpress.Mvvm.Native;
 using TorvoTo.JallaFen.Api.Misc;
@@ -26,7 +25,7 @@ namespace TorvoTo.JallaFen.App.Views
             get
             {
                 var list = new List<KeyValuePair<string, ChannelId>>();
-                list.Add(new KeyValuePair<string, ChannelId>(ChannelId.Channel.GetDisplayName(), ChannelId.Channel));
+                list.Add(new KeyValuePair<string, ChannelId>(ChannelId.Any.GetDisplayName(), ChannelId.Any));
                 foreach (ChannelId channel in Enum.GetValues(typeof(ChannelId)))
                 {
                     if (channel.HasAttribute<InternalUsageAttribute>()) continue;
@@ -48,7 +47,7 @@ namespace TorvoTo.JallaFen.App.Views
         {
             ViewModel.SensorMessages.Clear();
             ViewModel.SensorDefinitions.ForEach(sensorDefinition =>
-                sensorDefinition.ClearLastReceivedSensorMessage(clearLastMessageReceivedTimeIndex: true));
+                sensorDefinition.ClearLastReceivedSensorMessage(true));
             ViewModel.LastReceivedSensorMessages.Clear();
         }
 

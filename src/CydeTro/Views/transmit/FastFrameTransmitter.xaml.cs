@@ -280,7 +280,7 @@ namespace TorvoTo.JallaFen.App.Views.Transmit
                     return 0;
                 }
 
-                if (Enviroment.Current.Format == Format.HEX)
+                if (Enviroment.Current.Format == Format.Hex)
                 {
                     return int.Parse(input, System.Globalization.NumberStyles.HexNumber);
                 }
@@ -317,11 +317,11 @@ namespace TorvoTo.JallaFen.App.Views.Transmit
 
         private void UpdateDataFormat(Format fmt)
         {
-            if (fmt == Format.DEC)
+            if (fmt == Format.Dec)
             {
                 Frames.ForEach(x => x.TransformValues(input => int.Parse(input, System.Globalization.NumberStyles.HexNumber).ToString()));
             }
-            else if (fmt == Format.HEX)
+            else if (fmt == Format.Hex)
             {
                 Frames.ForEach(x => x.TransformValues(input => int.Parse(input).ToString("X")));
             }
@@ -353,7 +353,7 @@ namespace TorvoTo.JallaFen.App.Views.Transmit
            .Select(ParseInputString)
            .ToArray();
 
-            var res = new FastMessage(false, Direction.Transmit, this.TransmitChannelId)
+            var res = new FastMessage(false, Direction.TX, this.TransmitChannelId)
             {
                 Status = ParseInputString(status),
                 DataNibbles = d
@@ -364,11 +364,11 @@ namespace TorvoTo.JallaFen.App.Views.Transmit
 
         public byte ParseInputString(string input)
         {
-            if (Enviroment.Current.Format == Format.HEX)
+            if (Enviroment.Current.Format == Format.Hex)
             {
                 return byte.Parse(input, System.Globalization.NumberStyles.HexNumber);
             }
-            else if (Enviroment.Current.Format == Format.DEC)
+            else if (Enviroment.Current.Format == Format.Dec)
             {
                 return byte.Parse(input);
             }

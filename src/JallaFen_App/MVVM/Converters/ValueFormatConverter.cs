@@ -26,9 +26,9 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
 
             switch (Enviroment.Current.Format)
             {
-                case Format.REGULAR:
+                case Format.Dec:
                     return value.ToString();
-                case Format.EXTENDED:
+                case Format.Hex:
                     if (value is byte)
                     {
                         var toConvert = (byte)value;
@@ -59,13 +59,13 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
                 byte toReturn;
                 switch (Enviroment.Current.Format)
                 {
-                    case Format.REGULAR:
+                    case Format.Dec:
                         if (byte.TryParse(value.ToString(), out toReturn))
                             return toReturn;
                         else
                             return 0;
 
-                    case Format.EXTENDED:
+                    case Format.Hex:
 
                         if (byte.TryParse(value.ToString(), NumberStyles.HexNumber, culture, out toReturn))
                             return toReturn;
@@ -80,12 +80,12 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
                 ushort toReturn;
                 switch (Enviroment.Current.Format)
                 {
-                    case Format.REGULAR:
+                    case Format.Dec:
                         if (ushort.TryParse(value.ToString(), out toReturn))
                             return toReturn;
                         else
                             return 0;
-                    case Format.EXTENDED:
+                    case Format.Hex:
                         if (ushort.TryParse(value.ToString(), NumberStyles.HexNumber, culture, out toReturn))
                             return toReturn;
                         else

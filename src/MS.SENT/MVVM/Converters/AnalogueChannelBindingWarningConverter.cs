@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using TorvoTo.JallaFen.App.Models;
-using TorvoTo.JallaFen.App.Views.Transmit.FastFrameTransmitter;
-using TorvoTo.JallaFen.App.Views.Transmit.FastFrameTransmitter.Channels;
 using TorvoTo.JallaFen.Api.Misc;
 
 namespace MS.SENT.MVVM.Converters

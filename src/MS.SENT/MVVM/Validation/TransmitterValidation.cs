@@ -2,7 +2,7 @@ using System.Globalization;
 using System.Windows.Controls;
 using System.Windows.Data;
 using TorvoTo.JallaFen.App.Models;
-using TorvoTo.JallaFen.App.Views.Transmit.FastFrameTransmitter;
+using static TorvoTo.JallaFen.App.Views.Transmit.FastFrameTransmitter;
 using TorvoTo.JallaFen.Api.Misc;
 
 namespace MS.SENT.MVVM.Validation

@@ -20,12 +20,12 @@ namespace TorvoTo.JallaFen.App.MVVM.Validation
         {
             switch (Format)
             {
-                case Format.Decimal:
+                case Format.Dec:
                     if (byte.TryParse((string)value, out byte dVal) && dVal >= Min && dVal <= Max) 
                         return new ValidationResult(true, null);
                     break;
 
-                case Format.Hexa:
+                case Format.Hex:
                     if (byte.TryParse((string)value, NumberStyles.HexNumber, cultureInfo, out byte hVal) && hVal >= Min && hVal <= Max) 
                         return new ValidationResult(true, null);
                     break;

@@ -1,8 +1,8 @@
-namespace TorvoTo.JallaFen.App.Misc
+namespace TorvoTo.JallaFen.App.MVVM
 {
     using System.Windows.Media;
 
-    internal interface IVisualScrollHandler
+    internal interface IScrollable
     {
         void Apply(Visual visual, bool scrollDown);
 
