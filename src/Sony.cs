@@ -8,49 +8,34 @@ using System.Xml.XPath;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using DevExpress.Xpf.Bars;
 using System.ComponentModel.DataAnnotations;
 using System.Net.NetworkInformation;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.Native;
 using System.Xml.Serialization;
 using CsvHelper;
-using TorvoTo.JallaFen.App.Models.Ribbon;
-using TorvoTo.JallaFen.App.Models.ChannelLogging;
-using TorvoTo.JallaFen.App.Models.CAN;
-using TorvoTo.JallaFen.App.Models.MsgBox;
-using TorvoTo.JallaFen.App.Models.GeneralInterface;
-using TorvoTo.JallaFen.App.Models.MenuBar;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Core;
-using TorvoTo.JallaFen.App.Commands;
 using TorvoTo.JallaFen.App.MVVM;
 using TorvoTo.JallaFen.Api.Utils;
-using TorvoTo.JallaFen.App.Controls;
 using System.Timers;
 using TorvoTo.JallaFen.App.Utilities;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using TorvoTo.JallaFen.Api.InterfaceConfiguration;
-using IParameter = DevExpress.Data.Filtering.IParameter;
+using TorvoTo.JallaFen.Api.CANChannels;
 using DevExpress.Data.Filtering;
 using TorvoTo.JallaFen.Api.ResponseMessages.DeviceConfigurationETH;
 using TorvoTo.JallaFen.Api.ResponseMessages.DeviceConfigurationCAN;
 using TorvoTo.JallaFen.Api.ResponseMessages.ProductInformation;
 using TorvoTo.JallaFen.Api;
 using TorvoTo.JallaFen.Api.ResponseMessages;
-using TorvoTo.JallaFen.Api.ResponseMessages.IAPCommon;
-using TorvoTo.JallaFen.Api.ResponseMessages.IAPCommon.Application;
 using TorvoTo.JallaFen.Api.ResponseMessages.SENTBasicConfiguration;
 using TorvoTo.JallaFen.Api.ResponseMessages.SENTExtendedConfiguration;
 using TorvoTo.JallaFen.Api.ResponseMessages.SENTMessageControl;
 using TorvoTo.JallaFen.Api.ResponseMessages.Miscellaneous;
 
-using TorvoTo.JallaFen.App.Windows;
-using TorvoTo.JallaFen.App.Formatters;
 using NLog;
 using System.Windows.Threading;
-using TorvoTo.JallaFen.App.Services;
 using System.ComponentModel.Design;
 
 
@@ -58,8 +43,17 @@ namespace TorvoTo.JallaFen.App.Models
 { 
     public partial class MainViewModel : CommandModelBase, IDisposable
     {
+        private sealed partial class ar
+        {
+            public MainViewModel viewModel;
+            public ResponseMessage response;
+            public CANChannel canChannel;
+            public SENTChannelModel sentChannel;
+        }
+
         public void OnResponseReceived(ResponseMessage response)
         {
+            var scope = new ar { viewModel = this, response = response };
             switch (response)
             {
                 case ReadSerialNumberResponseMessage responseMessage:
@@ -73,7 +67,7 @@ namespace TorvoTo.JallaFen.App.Models
                 case ReadSoftwareInfoResponseMessage responseMessage:
                     FwVersionMajor = responseMessage.FwVersionMajor;
                     FwVersionMinor = responseMessage.FwVersionMinor;
-                    if (FwVersionMajor < 1 || FwVersionMajor == 1 && FwVersionMinor < 3 && ShowOldDeviceFirmwareNotification)
+                    if ((FwVersionMajor < 1 || FwVersionMajor == 1 && FwVersionMinor < 3) && ShowOldDeviceFirmwareNotification)
                         Task.Run(() => MessageBox.Show("The connected device is running outdated firmware.\nPlease reconnect the device to update."));
                     break;
                 case ETHResetConfigurationResponseMessage:
@@ -136,19 +130,20 @@ namespace TorvoTo.JallaFen.App.Models
                     Log("CAN simple config has been changed.");
                     break;
                 case CANReadLoggingInfoResponseMessage responseMessage:
-                    if (CANChannels.TryGetValue(responseMessage.CANChannelId, out CANChannelModel channel))
+                    if (CANChannels.TryGetValue(responseMessage.CANChannelId, out CANChannel channel))
                     {
-                        UiContext.Send(c => CANLoggingController.OnLoggingInfoReceived(responseMessage), default);
+                        scope.canChannel = channel;
+                        UiContext.Send(new at { outerScope = scope, canLoggingInfoResponse = responseMessage }.ApplyCANLoggingInfo, default);
                     }
                     break;
                 case CANWriteLoggingInfoResponseMessage responseMessage:
                     if (CANChannels.TryGetValue(responseMessage.CANChannelId, out channel))
                     {
-                        UiContext.Send(c => CANLoggingController.OnLoggingInfoWritten(responseMessage), default);
+                        Log($"Logging configuration for channel {channel.Id.GetDisplayName()} was changed.");
                     }
                     break;
                 case CANReadStatusResponseMessage responseMessage:
-                    if (CANChannels.TryGetValue(CANChannelId.CH1, out channel))
+                    if (CANChannels.TryGetValue(CANChannelId.Ch0, out channel))
                     {
                         channel.Running = responseMessage.CANChannel1Running;
                         channel.Logging = responseMessage.CANChannel1Logging;
@@ -181,7 +176,8 @@ namespace TorvoTo.JallaFen.App.Models
                 case SENTReadCfgResponseMessage responseMessage:
                     if (Channels.TryGetValue(responseMessage.ChannelId, out SENTChannelModel sentChannel))
                     {
-                        UiContext.Send(s => SENTChannelConfigurationController.OnSENTConfigurationReceived(responseMessage.ChannelConfiguration2, sentChannel), default);
+                        scope.sentChannel = sentChannel;
+                        UiContext.Send(new at { outerScope = scope, configurationResponse = responseMessage }.ApplyConfiguration, default);
                     }
                     break;
                 case SENTWriteCfgResponseMessage responseMessage:
@@ -190,7 +186,8 @@ namespace TorvoTo.JallaFen.App.Models
                 case SENTReadSPCCfgResponseMessage responseMessage:
                     if (Channels.TryGetValue(responseMessage.ChannelId, out sentChannel))
                     {
-                        UiContext.Send(s => SENTChannelConfigurationController.OnSENTSPCConfigurationReceived(responseMessage.SPCConfiguration, sentChannel), default);
+                        scope.sentChannel = sentChannel;
+                        UiContext.Send(new at { outerScope = scope, spcConfigurationResponse = responseMessage }.ApplySPCConfiguration, default);
                     }
                     break;
                 case SENTWriteSPCCfgResponseMessage responseMessage:
@@ -211,13 +208,13 @@ namespace TorvoTo.JallaFen.App.Models
                     }
                     break;
                 case SENTLoadConfigurationResponseMessage:
-                    Task.Run(() => SENTChannelConfigurationController.LoadSENTConfiguration(this));
+                    Task.Run(() => DoReadAllConfiguration());
                     break;
                 case SENTSaveConfigurationResponseMessage:
                     Log("SENT configuration saved to EEPROM.");
                     break;
                 case SENTDefaultConfigurationResponseMessage:
-                    Task.Run(() => SENTChannelConfigurationController.LoadDefaultSENTConfiguration());
+                    Task.Run(() => DoReadAllConfiguration());
                     break;
                 case SENTReadStatusResponseMessage responseMessage:
                     foreach (var (id, sentChannelStatus) in responseMessage.ChannelStatuses)
@@ -325,7 +322,8 @@ namespace TorvoTo.JallaFen.App.Models
                 case SENTReadLoggingInfoResponseMessage responseMessage:
                     if (Channels.TryGetValue(responseMessage.ChannelId, out SENTChannelModel loggingChannel))
                     {
-                        UiContext.Send(s => loggingChannel.LoggingController.OnLoggingInfoReceived(responseMessage), default);
+                        scope.sentChannel = loggingChannel;
+                        UiContext.Send(new at { outerScope = scope, loggingInfoResponse = responseMessage }.ApplyLoggingInfo, default);
                     }
                     break;
                 case SENTWriteLoggingInfoResponseMessage responseMessage:
@@ -338,7 +336,7 @@ namespace TorvoTo.JallaFen.App.Models
                     Log("SENT channel playback started successfully");
                     break;
                 case SENTReadFileCountResponseMessage responseMessage:
-                    UiContext.Send(c => ChannelLoggingPlaybackController.LoadFiles(responseMessage), default);
+                    UiContext.Send(new at { outerScope = scope, fileCountResponse = responseMessage }.ApplyFileCount, default);
                     break;
                 case SENTPlaybackProgressResponseMessage responseMessage:
                     ChannelLoggingPlaybackController.PlaybackPercent = responseMessage.Percentage;
@@ -359,17 +357,17 @@ namespace TorvoTo.JallaFen.App.Models
                     break;
                 case SENTFastTXEchoResponseMessage:
                 case SENTReceivedFastResponseMessage:
-                    UiContext.Send(c => SentMessageControlController.OnReceivedFastValues(response), default);
+                    UiContext.Send(scope.ReadFastMessages, default);
                     break;
                 case SENTSlowTXEchoResponseMessage:
                 case SENTReceivedSlowResponseMessage:
-                    UiContext.Send(c => SentMessageControlController.OnReceivedSlowValues(response), default);
+                    UiContext.Send(scope.ReadSlowMessages, default);
                     break;
                 case SENTReceivedFastErrorResponseMessage responseMessage:
-                    UiContext.Send(a => SentMessageControlController.OnReceivedFastErrors(responseMessage), default);
+                    UiContext.Send(new at { outerScope = scope, fastErrorResponse = responseMessage }.ReadFastErrorMessages, default);
                     break;
                 case SENTReceivedSlowErrorResponseMessage responseMessage:
-                    UiContext.Send(a => SentMessageControlController.OnReceivedSlowErrors(responseMessage), default);
+                    UiContext.Send(new at { outerScope = scope, slowErrorResponse = responseMessage }.ReadSlowErrorMessages, default);
                     break;
                 case GeneralErrorResponseMessage responseMessage:
                     Log(responseMessage.ErrorDescription);

@@ -3,27 +3,17 @@ using TorvoTo.JallaFen.Api;
 using TorvoTo.JallaFen.Api.CANChannels;
 using TorvoTo.JallaFen.Api.Connection;
 using TorvoTo.JallaFen.Api.Connection.Ports;
-using TorvoTo.JallaFen.Api.DeviceConfigurationCAN;
-using TorvoTo.JallaFen.Api.DiagnosticFunction;
-using TorvoTo.JallaFen.Api.Errors;
-using TorvoTo.JallaFen.Api.EthernetCommunicationInterface;
 using TorvoTo.JallaFen.Api.FrameMessages;
-using TorvoTo.JallaFen.Api.LogInfo;
-using TorvoTo.JallaFen.Api.Messages;
 using TorvoTo.JallaFen.Api.Misc;
 using TorvoTo.JallaFen.Api.RequestMessages;
 using TorvoTo.JallaFen.Api.RequestMessages.DeviceConfigurationCAN;
-using TorvoTo.JallaFen.Api.RequestMessages.PlaybackMessages;
 using TorvoTo.JallaFen.Api.RequestMessages.SENTExtendedConfiguration;
 using TorvoTo.JallaFen.Api.ResponseMessages;
 using TorvoTo.JallaFen.Api.ResponseMessages.DeviceConfigurationCAN;
-using TorvoTo.JallaFen.Api.ResponseMessages.PlaybackMessages;
 using TorvoTo.JallaFen.Api.ResponseMessages.SENTBasicConfiguration;
 using TorvoTo.JallaFen.Api.ResponseMessages.SENTExtendedConfiguration;
 using TorvoTo.JallaFen.Api.ResponseMessages.SENTMessageControl;
-using TorvoTo.JallaFen.Api.ResponseMessages.SlowMessageField;
 using TorvoTo.JallaFen.Api.SENTChannels;
-using TorvoTo.JallaFen.Api.Tracing;
 using TorvoTo.JallaFen.Api.Utils;
 using TorvoTo.JallaFen.App.Configuration;
 using TorvoTo.JallaFen.App.Content;
@@ -46,13 +36,13 @@ namespace TorvoTo.JallaFen.App.Models
         {
             internal void ReadAnalogueInputConfiguration(AnalogueInputChannelModel analogueChannel)
             {
-                analogueChannel.ReadConfiguration(csiw1gvmbI.Port);
+                analogueChannel.ReadConfiguration(viewModel.Port);
 
             }
 
             internal void ReadAnalogueOutputConfiguration(AnalogueOutputChannelModel analogueChannel)
             {
-                analogueChannel.ReadConfiguration(csiw1gvmbI.Port);
+                analogueChannel.ReadConfiguration(viewModel.Port);
 
             }
 
@@ -62,7 +52,7 @@ namespace TorvoTo.JallaFen.App.Models
             /// </summary>
             internal void ReadFastMessages(object e)
             {
-                csiw1gvmbI.ppVXkqGey3<FastMessage>(((SENTReceivedFastResponseMessage)S9MwGolFJc).Message, csiw1gvmbI.FastMessagesStorage);
+                viewModel.OnFrameReceived<FastMessage>(((SENTReceivedFastResponseMessage)response).Message, viewModel.FastMessagesStorage);
             }
 
             /// <summary>
@@ -70,7 +60,7 @@ namespace TorvoTo.JallaFen.App.Models
             /// </summary>
             internal void ReadSlowMessages(object e)
             {
-                csiw1gvmbI.ppVXkqGey3<SlowMessage>(((SENTReceivedSlowResponseMessage)S9MwGolFJc).Message, csiw1gvmbI.SlowMessagesStorage);
+                viewModel.OnFrameReceived<SlowMessage>(((SENTReceivedSlowResponseMessage)response).Message, viewModel.SlowMessagesStorage);
             }
         }
 
@@ -86,31 +76,31 @@ namespace TorvoTo.JallaFen.App.Models
             public ar outerScope;
             internal void ApplyCANLoggingInfo(object x)
             {
-                outerScope.gwDwb0kyvF.LoggingEnabled = canLoggingInfoResponse.LoggingEnabled;
+                outerScope.canChannel.LoggingEnabled = canLoggingInfoResponse.LoggingEnabled;
 
             }
             internal void ApplyConfiguration(object x)
             {
-                outerScope.c3CwkSpEa8.SetConfiguration(configurationResponse.ToSENTChannelConfiguration());
+                outerScope.sentChannel.SetConfiguration(configurationResponse.ToSENTChannelConfiguration());
 
             }
             internal void ApplySPCConfiguration(object x)
             {
-                outerScope.c3CwkSpEa8.SetSPCConfiguration(spcConfigurationResponse.ToSENTChannelSPCConfiguration());
-                outerScope.c3CwkSpEa8.AcceptChanges();
+                outerScope.sentChannel.SetSPCConfiguration(spcConfigurationResponse.ToSENTChannelSPCConfiguration());
+                outerScope.sentChannel.AcceptChanges();
 
             }
             internal void ApplyLoggingInfo(object x)
             {
-                outerScope.c3CwkSpEa8.LoggingEnabled = loggingInfoResponse.LoggingEnabled;
-                outerScope.c3CwkSpEa8.ChannelLogMode = loggingInfoResponse.ChannelLogMode;
-                outerScope.c3CwkSpEa8.LogMode = loggingInfoResponse.LogMode;
-                outerScope.c3CwkSpEa8.AcceptChanges();
+                outerScope.sentChannel.LoggingEnabled = loggingInfoResponse.LoggingEnabled;
+                outerScope.sentChannel.ChannelLogMode = loggingInfoResponse.ChannelLogMode;
+                outerScope.sentChannel.LogMode = loggingInfoResponse.LogMode;
+                outerScope.sentChannel.AcceptChanges();
 
             }
             internal void ApplyFileCount(object e)
             {
-                outerScope.csiw1gvmbI.ChannelLoggingPlaybackController.LogFilesCount = fileCountResponse.FileCount;
+                outerScope.viewModel.ChannelLoggingPlaybackController.LogFilesCount = fileCountResponse.FileCount;
 
             }
 
@@ -119,11 +109,11 @@ namespace TorvoTo.JallaFen.App.Models
             /// </summary>
             internal void ReadFastErrorMessages(object e)
             {
-                outerScope.csiw1gvmbI.ppVXkqGey3<FastMessage>(fastErrorResponse.Message, outerScope.csiw1gvmbI.FastMessagesStorage);
+                outerScope.viewModel.OnFrameReceived<FastMessage>(fastErrorResponse.Message, outerScope.viewModel.FastMessagesStorage);
             }
             internal void ReadSlowErrorMessages(object e)
             {
-                outerScope.csiw1gvmbI.ppVXkqGey3<SlowMessage>(slowErrorResponse.Message, outerScope.csiw1gvmbI.SlowMessagesStorage);
+                outerScope.viewModel.OnFrameReceived<SlowMessage>(slowErrorResponse.Message, outerScope.viewModel.SlowMessagesStorage);
             }
         }
 
@@ -154,12 +144,12 @@ namespace TorvoTo.JallaFen.App.Models
             {
                 return;
             }
-            TGtePBhZlB("Config loading started...");
+            Log("Config loading started...");
             DeviceConfiguration configuration = await ConfigurationManager.LoadConfigDataContractAsync<DeviceConfiguration>(openFileDialog.FileName);
 
             if(configuration == null)
             {
-                TGtePBhZlB("Error reading config file");
+                Log("Error reading config file");
                 return;
             }
             if ((configurationType.Value & ConfigurationType.SENTChannelsConfiguration) == ConfigurationType.SENTChannelsConfiguration)
@@ -220,7 +210,7 @@ namespace TorvoTo.JallaFen.App.Models
                 CANInterface.WriteTo(Port);
             }
             EepromDirty = !canConnectedAndCANConfigSelected;
-            TGtePBhZlB("Config loading finished");
+            Log("Config loading finished");
             if (canConnectedAndCANConfigSelected)
             {
                 Connector.Disconnect();
@@ -257,14 +247,14 @@ namespace TorvoTo.JallaFen.App.Models
                 {
                     configuration.AddChannelConfiguration<AnalogueOutputChannelId, JallaFen.Api.AnalogueChannels.AnalogueOutputChannelConfiguration>(id, channel.GetConfiguration());
                 }
-                TGtePBhZlB("Config saving started...");
+                Log("Config saving started...");
                 if(await ConfigurationManager.SaveConfigDataContractAsync(configuration, saveFileDialog.FileName))
                 {
-                    TGtePBhZlB("Config saving finished");
+                    Log("Config saving finished");
                 }
                 else
                 {
-                    TGtePBhZlB("Error writing config file");
+                    Log("Error writing config file");
                 }
             }
         }
@@ -282,7 +272,7 @@ namespace TorvoTo.JallaFen.App.Models
                     }
                     else if (sentChannel.Replaying)
                     {
-                        aPdeVKH2v0(sentChannel.ChannelId);
+                        StopPlayback(sentChannel.ChannelId);
                     }
                 }
             }
@@ -299,7 +289,7 @@ namespace TorvoTo.JallaFen.App.Models
             }
             await Task.Delay(10); //Wait a while for sent messages to finish sending 
             //Send message to check the interface status so we can check the validity of the connection. 
-            aMQexwZMGl(new SENTReadStatusRequestMessage());
+            SendRequestMessage(new SENTReadStatusRequestMessage());
         }
     }
 }

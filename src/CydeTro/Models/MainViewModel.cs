@@ -3,11 +3,8 @@ using DevExpress.Mvvm.Native;
 using DevExpress.Xpf.Grid;
 using TorvoTo.JallaFen.Api;
 using TorvoTo.JallaFen.Api.CANChannels;
-using TorvoTo.JallaFen.Api.Channels;
-using TorvoTo.JallaFen.Api.CollectionData;
 using TorvoTo.JallaFen.Api.Connection;
 using TorvoTo.JallaFen.Api.Connection.Ports;
-using TorvoTo.JallaFen.Api.ImportExport;
 using TorvoTo.JallaFen.Api.InterfaceConfiguration;
 using TorvoTo.JallaFen.Api.Misc;
 using TorvoTo.JallaFen.Api.RequestMessages;
@@ -32,18 +29,17 @@ namespace TorvoTo.JallaFen.App.Models
         {
             if (Port is null)
             {
-                LastErrorMessageResponse?.Reset();
                 FastMessagesStorage.Clear();
                 SlowMessagesStorage.Clear();
                 ScrollToEnd = true;
 
                 if (await Connector.Connect())
                 {
-                    OnConnected();
+                    Connector_PortConnectSucceeded();
                 }
                 else
                 {
-                    OnConnectFailed();
+                    DisposeConnection();
                 }
             }
             else
@@ -110,7 +106,7 @@ namespace TorvoTo.JallaFen.App.Models
         {
             var analogueOutputChannel = (AnalogueOutputChannelModel)e;
 
-            WriteForcedVertOutputVoltage(analogueOutputChannel.Id, analogueOutputChannel.CurrentForcedOutputVoltage);
+            SendAnalogueOutputChannelForcedVoltage(analogueOutputChannel.Id, analogueOutputChannel.CurrentForcedOutputVoltage);
 
             analogueOutputChannel.LastSetForcedOutputVoltage = analogueOutputChannel.CurrentForcedOutputVoltage;
             analogueOutputChannel.ForceOutputWrittenMessageShown = true;
@@ -126,7 +122,7 @@ namespace TorvoTo.JallaFen.App.Models
                 analogueOutputChannel.LastSetForcedOutputVoltage = 0x0000;
                 analogueOutputChannel.ForcingOutputVoltageEnabled = false;
 
-                WriteForcedVertOutputVoltage(analogueOutputChannel.Id, 0xFFFF);
+                SendAnalogueOutputChannelForcedVoltage(analogueOutputChannel.Id, 0xFFFF);
 
                 analogueOutputChannel.ForceOutputWrittenMessageShown = true;
             }
@@ -136,13 +132,6 @@ namespace TorvoTo.JallaFen.App.Models
 
                 Commands["ForceSetDACOutput"].Execute(e);
             }
-        }
-
-        private void OnTriggerRSPulseCommandExecute(object e)
-        {
-            var channel = (ChannelId)e;
-
-            TriggerRSPulse(channel);
         }
 
         private async void StartChannelAsync(object e)
@@ -160,7 +149,7 @@ namespace TorvoTo.JallaFen.App.Models
             await Task.Delay(10);
 
             // Update UI
-            SendMessage(new SENTReadStatusRequestMessage());
+            SendRequestMessage(new SENTReadStatusRequestMessage());
         }
 
         private async void CANStartStopAsync(object e)
@@ -183,7 +172,7 @@ namespace TorvoTo.JallaFen.App.Models
 
         private async Task ReadStatusCyclicTimerTickAsync()
         {
-            SendMessage(new SENTLoadConfigurationRequestMessage());
+            SendRequestMessage(new SENTLoadConfigurationRequestMessage());
 
             await Task.Delay(500);
 

@@ -48,11 +48,11 @@ public partial class MainViewModel : CommandModelBase, IDisposable
         this.RealTimeFileLoggingController.LoggingStateChanged -= this.RealTimeFileLoggingController_LoggingStateChanged;
         this.RealTimeFileLoggingController.Dispose();
 
-        this.r9vCrvgI8P.Stop();
-        this.r9vCrvgI8P.Elapsed -= this.ConnectionTimer_Elapsed;
+        this.connectionTimer.Stop();
+        this.connectionTimer.Elapsed -= this.ConnectionTimer_Elapsed;
         
         this.StopAnalogueChannelsTimer();
-        this.JKBCMdoeSp.Elapsed -= this.AnalogueChannelTimer_Elapsed;
+        this.updateValuesOnAnalogueInputsOutputsTimer.Elapsed -= this.AnalogueChannelTimer_Elapsed;
         
         this.AnalogueOutputChannels.Values.ForEach(c => c.Dispose());
         this.AnalogueOutputChannels.Clear();
@@ -118,12 +118,12 @@ public partial class MainViewModel : CommandModelBase, IDisposable
             return;
         
         UpdateValuesFromAnalogueInputsOutputs();
-        JKBCMdoeSp.Start();
+        updateValuesOnAnalogueInputsOutputsTimer.Start();
     }
 
     void StopAnalogueChannelsTimer()
     {
-        JKBCMdoeSp.Stop();
+        updateValuesOnAnalogueInputsOutputsTimer.Stop();
     }
 
     void UpdateValuesFromAnalogueInputsOutputs()
@@ -331,10 +331,10 @@ public partial class MainViewModel : CommandModelBase, IDisposable
                 var bindingsRemoved = false;
 
                 foreach (var analogueInputChannel in AnalogueInputChannels.Values)
-                    RemoveIncompatibleSENTChannelBinding(analogueInputChannel, Direction.RX, sentChannel, ref bindingsRemoved);
+                    WriteAnalogueChannelConfigIfBound(analogueInputChannel, sentChannel, Direction.RX, ref bindingsRemoved);
 
                 foreach (var analogueOutputChannel in AnalogueOutputChannels.Values)
-                    RemoveIncompatibleSENTChannelBinding(analogueOutputChannel, Direction.TX, sentChannel, ref bindingsRemoved);
+                    WriteAnalogueChannelConfigIfBound(analogueOutputChannel, sentChannel, Direction.TX, ref bindingsRemoved);
 
                 UpdateAvailableSENTChannels();
 
@@ -417,9 +417,9 @@ public partial class MainViewModel : CommandModelBase, IDisposable
 
     public void ConnectionTimer_Elapsed(object? sender, System.Timers.ElapsedEventArgs e)
     {
-        r9vCrvgI8P.Stop();
+        connectionTimer.Stop();
 
-        if (Channels.Values.Any(IsChannelUnresponsive))
+        if (Channels.Values.Any(channel => !channel.IsSet))
         {
             Connector.Disconnect();
             SystemSounds.Asterisk.Play();
@@ -436,7 +436,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
         this.Port = Connector.SelectedConnectionInterface.SelectedConnection;
 
         var port2=this.Port as Port;
-        port2.ResponseTimeout += OnResponseTimeout;
+        port2.ResponseTimeout += OnTimeout;
         this.Port.ResponseReceived += this.OnResponseReceived;
 
         this.Channels.Values.ForEach(c => c.InitBehavior(this.SendRequestMessage));
@@ -466,6 +466,10 @@ public partial class MainViewModel : CommandModelBase, IDisposable
 
         if(UpdateValuesOnAnalogueInputsOutputsNeeded)
             StartAnalogueChannelsTimer();
+
+        // Configuration of the SENT channels: loaded on the device, then read; checked once by the connection timer
+        _ = ReadStatusCyclicTimerTickAsync();
+        this.connectionTimer.Start();
         
         if (this.Port != null)
         {
@@ -490,7 +494,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
         ShowMessage(this.Port?.PortName + " Disconnected.");
         
         var port2=this.Port as Port;
-        port2.ResponseTimeout -= OnResponseTimeout;
+        port2.ResponseTimeout -= OnTimeout;
         this.Port.ResponseReceived -= this.OnResponseReceived;
 
         // Reset all channels

@@ -6,32 +6,23 @@ using DevExpress.Mvvm.Native;
 using TorvoTo.JallaFen.Api;
 using TorvoTo.JallaFen.Api.AnalogueChannels;
 using TorvoTo.JallaFen.Api.CANChannels;
-using TorvoTo.JallaFen.Api.Configurations;
 using TorvoTo.JallaFen.Api.Connection;
 using TorvoTo.JallaFen.Api.Connection.Ports;
-using TorvoTo.JallaFen.Api.Extensions;
 using TorvoTo.JallaFen.Api.FrameMessages;
 using TorvoTo.JallaFen.Api.InterfaceConfiguration;
 using TorvoTo.JallaFen.Api.Misc;
 using TorvoTo.JallaFen.Api.RequestMessages;
 using TorvoTo.JallaFen.Api.RequestMessages.SENTMessageControl;
-using TorvoTo.JallaFen.API.Misc;
+using TorvoTo.JallaFen.Api.SENTChannels;
 using TorvoTo.JallaFen.App.Content;
-using TorvoTo.JallaFen.App.Infrastructure;
-using TorvoTo.JallaFen.App.Messaging;
-using TorvoTo.JallaFen.App.MessagingImplementation;
 using TorvoTo.JallaFen.App.Misc;
 using TorvoTo.JallaFen.App.Models.AnalogueChannels;
 using TorvoTo.JallaFen.App.Models.ChannelLoggingPlayback;
 using TorvoTo.JallaFen.App.MVVM;
-using TorvoTo.JallaFen.App.Settings;
 using TorvoTo.JallaFen.App.Utils;
-using TorvoTo.JallaFen.App.Validation;
 using TorvoTo.JallaFen.App.Views.DataTrace;
 using Microsoft.Win32;
-using MS.SENT.Data;
 using MS.SENT.Models;
-using MS.SENT.Models.ChannelLogging;
 using JetBrains.Annotations;
 
 namespace TorvoTo.JallaFen.App.Models
@@ -43,20 +34,20 @@ namespace TorvoTo.JallaFen.App.Models
 
         static MainViewModel()
         {
-            mRVBnOP3qk = TimeSpan.FromMilliseconds(SlowUpdatePeriodMs);
+            FilterMessagesPeriodInterval = TimeSpan.FromMilliseconds(SlowUpdatePeriodMs);
         }
         #endregion
 
         private void OnFrameReceived<T>(T message, LastMessagesStorage<T> fastMessagesStorage) where T : Message
         {
-            if (!LnKCYdJn14.IsRunning)
+            if (!stopwatch.IsRunning)
             {
-                LnKCYdJn14.Start();
+                stopwatch.Start();
             }
 
             if (!message.Timestamp.HasValue)
             {
-                message.Timestamp = TimeSpan.FromMilliseconds(LnKCYdJn14.ElapsedMilliseconds);
+                message.Timestamp = TimeSpan.FromMilliseconds(stopwatch.ElapsedMilliseconds);
             }
 
             if (!message.IsErrorFrame)
@@ -66,7 +57,7 @@ namespace TorvoTo.JallaFen.App.Models
                     fastMessage.SwapDataNibbles();
                 }
 
-                foreach (var sensorMessage in SensorDefinitions.Select(sd => sd.GetMessage(message)).Where(sm => sm != null))
+                foreach (var sensorMessage in SensorDefinitions.Select(sd => sd.ConvertToSensorMessage(message)).Where(sm => sm != null))
                 {
                     SensorMessages.Add(sensorMessage);
                 }
@@ -96,13 +87,13 @@ namespace TorvoTo.JallaFen.App.Models
                     ProcessReadingFailed("ethernet configuration");
                     break;
                 case MessageId.EthernetStaticIPConfigurationRequest:
-                    ProcessReadingFailed("ethernet configuration");
+                    ProcessWritingFailed("ethernet configuration");
                     break;
                 case MessageId.EthernetDefaultGatewayIPConfigurationResponse:
                     ProcessReadingFailed("ethernet default gateway");
                     break;
                 case MessageId.EthernetDefaultGatewayIPConfigurationRequest:
-                    ProcessReadingFailed("ethernet default gateway");
+                    ProcessWritingFailed("ethernet default gateway");
                     break;
                 case MessageId.CANInterfaceLockUnlockResponse:
                     ProcessWritingFailed("CAN lock/unlock");
@@ -239,6 +230,12 @@ namespace TorvoTo.JallaFen.App.Models
         private void ProcessStopChannelFailed(string description) => ProcessGeneralFailed($"Stopping {description} failed.");
         private void ProcessTransmitingFailed(string description) => ProcessGeneralFailed($"Transmiting failed ({description}).");
 
+        private void ProcessGeneralFailed(string description)
+        {
+            Log(description);
+            ShowMessage(description);
+        }
+
         #region --SaveConfigCommand
         private void CANChannelSaveToEEPROM(CANChannel channel)
         {
@@ -247,10 +244,10 @@ namespace TorvoTo.JallaFen.App.Models
         #endregion
         #region --general command stuff
         private void WriteAnalogueChannelConfigIfBound(AnalogueChannelBase iterativeChannel,
-                                                       [NotNull] AnalogueChannelBase senderChannel, Direction direction,
+                                                       [NotNull] SENTChannel senderChannel, Direction direction,
                                                        ref bool writeEEPROM)
         {
-            if (senderChannel.Direction != direction && iterativeChannel.BoundChannelId is ChannelId channelId &&
+            if (senderChannel.Direction == direction && iterativeChannel.BoundChannelId is ChannelId channelId &&
                 channelId == senderChannel.ChannelId)
             {
                 iterativeChannel.BoundChannelId = null;
@@ -278,6 +275,13 @@ namespace TorvoTo.JallaFen.App.Models
         private void AnalogueOutputChannelReadConfig(AnalogueOutputChannelModel channel)
         {
             channel.ReadConfiguration(Port);
+        }
+        private void DoReadAllConfiguration()
+        {
+            Channels.Values.ForEach(SENTChannelReadConfigAndLogging);
+            CANChannels.Values.ForEach(CANChannelReadConfigAndLogging);
+            AnalogueInputChannels.Values.ForEach(AnalogueInputChannelReadConfig);
+            AnalogueOutputChannels.Values.ForEach(AnalogueOutputChannelReadConfig);
         }
         #endregion
 
@@ -307,7 +311,7 @@ namespace TorvoTo.JallaFen.App.Models
                     }
                 }
 
-                StartChannel(channel.ChannelId);
+                StartChannelAsync(channel.ChannelId);
             }
         }
         #endregion
@@ -317,7 +321,7 @@ namespace TorvoTo.JallaFen.App.Models
         {
             if (!ChannelConfigDirty || Channels.Values.Any(channel => channel.Running))
             {
-                StartAllChannel();
+                _ = StartStopChannelsAsync();
                 return;
             }
 
@@ -329,7 +333,7 @@ namespace TorvoTo.JallaFen.App.Models
                 Channels.Values.ForEach(channel => channel.WriteConfiguration(Port));
             }
 
-            StartAllChannel();
+            _ = StartStopChannelsAsync();
         }
         #endregion
 
@@ -352,7 +356,7 @@ namespace TorvoTo.JallaFen.App.Models
                     }
                 }
 
-                StartCANChannel(channel.Id);
+                CANStartStopAsync(channel.Id);
             }
         }
         #endregion
@@ -379,21 +383,6 @@ namespace TorvoTo.JallaFen.App.Models
             EepromDirty = true;
         }
         #endregion
-        #region --refresh message log
-        private void RefreshMessageLog(object o)
-        {
-            var currentTime = DateTime.Now;
-
-            if ((currentTime - WRrBoqu1kw) <= mRVBnOP3qk)
-            {
-                return;
-            }
-
-            WRrBoqu1kw = DateTime.Now;
-
-            Task.Run(RefreshMessageLogLocal);
-        }
-        #endregion
         #region --ReadConfigFromEEPROM command
         private void LoadConfigFromEEPROMCANChannel(CANChannel channel)
         {
@@ -410,9 +399,15 @@ namespace TorvoTo.JallaFen.App.Models
         #endregion
 
         #region --LoadConfigFromEEPROMCommand
+        private void LoadConfigCommand(object o)
+        {
+            SendRequestMessage(new SENTLoadConfigurationRequestMessage());
+            CANChannels.Values.ForEach(LoadConfigFromEEPROMCANChannel);
+        }
+
         private void LoadDefaultConfigCommand(object o)
         {
-            SendMessageAndProcessTimeout(new SENTDefaultConfigurationRequestMessage());
+            SendRequestMessage(new SENTDefaultConfigurationRequestMessage());
             CANChannels.Values.ForEach(LoadCANDefaultConfig);
         }
 
@@ -427,14 +422,14 @@ namespace TorvoTo.JallaFen.App.Models
 
         private void SendFastMessageCommand(object msg)
         {
-            SendMessageAndProcessTimeout(new SENTSendFastRequestMessage { Message = (FastMessage)msg });
+            SendRequestMessage(new SENTSendFastRequestMessage { Message = (FastMessage)msg });
         }
         #endregion
 
         #region --SendSlowMessageCommand
         private void SendSlowMessageCommand(object msg)
         {
-            SendMessageAndProcessTimeout(new SENTSendSlowRequestMessage { Message = (SlowMessage)msg });
+            SendRequestMessage(new SENTSendSlowRequestMessage { Message = (SlowMessage)msg });
         }
         #endregion
 
@@ -453,14 +448,14 @@ namespace TorvoTo.JallaFen.App.Models
                 SlowFrameData = msg.Data
             };
 
-            SendMessageAndProcessTimeout(req);
+            SendRequestMessage(req);
         }
         #endregion
 
         #region ClearMessageLog commands
         private void ClearFastMessagesLogCommand(object o)
         {
-            LnKCYdJn14?.Reset();
+            stopwatch?.Reset();
             FastMessagesStorage.Clear();
             ScrollToEnd = true;
         }
@@ -478,7 +473,7 @@ namespace TorvoTo.JallaFen.App.Models
             {
                 var filteredAndSortedMessages = dataView.DataController.GetAllFilteredAndSortedRows()
                     .Cast<FastMessage>();
-                ExportMessageLog(filteredAndSortedMessages, new FastMessageMap(true));
+                CSVSave(filteredAndSortedMessages, new FastMessageMap(true));
             }
         }
 
@@ -488,18 +483,18 @@ namespace TorvoTo.JallaFen.App.Models
             {
                 var filteredAndSortedMessages = dataView.DataController.GetAllFilteredAndSortedRows()
                     .Cast<SlowMessage>();
-                ExportMessageLog(filteredAndSortedMessages, new SlowMessageMap(true));
+                CSVSave(filteredAndSortedMessages, new SlowMessageMap(true));
             }
         }
 
         private void ExportSensorMessagesCommand(object o)
         {
-            ExportMessageLog(ShownSensorMessages, new SensorMessageMap());
+            CSVSave(ShownSensorMessages, new SensorMessageMap());
         }
 
         private void ExportSensorDefinitionsCommand(object obj)
         {
-            ExportMessageLog(SensorDefinitions, null);
+            CSVSave(SensorDefinitions, null);
         }
         #endregion
 
@@ -507,14 +502,6 @@ namespace TorvoTo.JallaFen.App.Models
         private void ReadAllConfigCommand(object o)
         {
             DoReadAllConfiguration();
-        }
-        private void ReadAllAnalogueConfigCommand(object o)
-        {
-            DoReadAllAnalogueConfig();
-        }
-        private void ReadAllCANConfigCommand(object o)
-        {
-            DoReadAllCANConfig();
         }
         #endregion
 

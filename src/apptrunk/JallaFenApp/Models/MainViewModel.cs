@@ -130,7 +130,7 @@ namespace TorvoTo.JallaFen.App.Models
             get => fwVersionMajor;
             set {
                 OnPropertyChanged(ref fwVersionMajor , value , nameof(FwVersionMajor));
-                OnFwVersionChanged();
+                UpdateAllowedCrcModeValues();
             }
         }
 
@@ -138,7 +138,7 @@ namespace TorvoTo.JallaFen.App.Models
             get => fwVersionMinor;
             set {
                 OnPropertyChanged(ref fwVersionMinor , value , nameof(FwVersionMinor));
-                OnFwVersionChanged();
+                UpdateAllowedCrcModeValues();
             }
         }
 
@@ -146,7 +146,7 @@ namespace TorvoTo.JallaFen.App.Models
             get => hwVersionMajor;
             set {
                 OnPropertyChanged(ref hwVersionMajor , value , nameof(HwVersionMajor));
-                OnHwVersionChanged();
+                UpdateRTCTimeStampProvider();
             }
         }
 
@@ -154,7 +154,7 @@ namespace TorvoTo.JallaFen.App.Models
             get => hwVersionMinor;
             set {
                 OnPropertyChanged(ref hwVersionMinor , value , nameof(HwVersionMinor));
-                OnHwVersionChanged();
+                UpdateRTCTimeStampProvider();
             }
         }
 
@@ -168,10 +168,10 @@ namespace TorvoTo.JallaFen.App.Models
             set {
                 OnPropertyChanged(ref updateValuesOnAnalogueInputsOutputsNeeded , value , nameof(UpdateValuesOnAnalogueInputsOutputsNeeded));
                 if (value) {
-                    StartUpdatingValuesOnAnalogueInputsOutputs();
+                    StartAnalogueChannelsTimer();
                     return;
                 }
-                StopUpdatingValuesOnAnalogueInputsOutputs();
+                StopAnalogueChannelsTimer();
             }
         }
 
@@ -196,7 +196,7 @@ namespace TorvoTo.JallaFen.App.Models
 
         public bool EepromDirty { get; set; } = false;
 
-        public bool ChannelConfigDirty => Channels.Values.Any(channel => channel.IsConfigDirty);
+        public bool ChannelConfigDirty => Channels.Values.Any(channel => channel.IsChanged);
 
         public byte ProductVariant => (byte)((IntSerialNumber >> 16) & 0xFF);
 
@@ -204,19 +204,19 @@ namespace TorvoTo.JallaFen.App.Models
 
         public bool AnySENTChannelChanged => Channels.Values.Any(channel => channel.IsChanged);
 
-        public bool AnySENTChannelRunning => Channels.Values.Any(channel => channel.IsRunning);
+        public bool AnySENTChannelRunning => Channels.Values.Any(channel => channel.Running);
 
-        public bool AnySENTChannelLogging => Channels.Values.Any(channel => channel.IsLogging);
+        public bool AnySENTChannelLogging => Channels.Values.Any(channel => channel.Logging);
 
-        public bool AnySENTChannelReplaying => Channels.Values.Any(channel => channel.IsReplaying);
+        public bool AnySENTChannelReplaying => Channels.Values.Any(channel => channel.Replaying);
 
-        public bool AnySENTChannelActive => Channels.Values.Any(channel => channel.IsActive);
+        public bool AnySENTChannelActive => Channels.Values.Any(channel => channel.Running || channel.Replaying);
 
-        public bool AllSENTChannelsStopped => Channels.Values.All(channel => channel.IsStopped);
+        public bool AllSENTChannelsStopped => Channels.Values.All(channel => !channel.Running && !channel.Logging && !channel.Replaying);
 
-        public bool AnyCANChannelRunning => CANChannels.Values.Any(channel => channel.IsRunning);
+        public bool AnyCANChannelRunning => CANChannels.Values.Any(channel => channel.Running);
 
-        public bool AnyCANChannelLogging => CANChannels.Values.Any(channel => channel.IsLogging);
+        public bool AnyCANChannelLogging => CANChannels.Values.Any(channel => channel.Logging);
 
         public bool AnyAnalogueInputChannelChanged => AnalogueInputChannels.Values.Any(channel => channel.IsChanged);
 
@@ -252,28 +252,28 @@ namespace TorvoTo.JallaFen.App.Models
             var acceptedInterfaces = new InterfaceType[] { InterfaceType.Ethernet };
 
             this.Connector = new Connector(acceptedInterfaces);
-            this.Connector.Disconnected += Connector_Disconnected;
+            this.Connector.Disconnected += Connector_PortDisconnected;
 
-            SetPorts(acceptedInterfaces);
+            CheckInterfaceAvailability(acceptedInterfaces);
 
             var channels = new ChannelId[] { ChannelId.Ch0 , ChannelId.Ch1 , ChannelId.Ch2 , ChannelId.Ch3 };
 
             foreach (var channel in channels) {
                 var channelModel = new SENTChannelModel(channel);
-                channelModel.PropertyChanged += Channel_PropertyChanged;
+                channelModel.PropertyChanged += SENTChannel_PropertyChanged;
                 this.Channels[channel] = channelModel;
             }
 
             this.ChannelLoggingPlaybackController = new ChannelLoggingPlaybackController(channels);
-            this.ChannelLoggingPlaybackController.SendMessageRequest += Connector_SendMessageRequest;
-            this.RTCTimeStampProvider.SendMessageRequest += Connector_SendMessageRequest;
+            this.ChannelLoggingPlaybackController.SendMessageRequest += SendRequestMessage;
+            this.RTCTimeStampProvider.SendMessageRequest += SendRequestMessage;
 
             this.CANInterface = new Api.InterfaceConfiguration.CANInterface(channels);
             var canChannels = new CANChannelId[] { CANChannelId.Ch0 };
 
             foreach (var channel in canChannels) {
                 var channelModel = new TorvoTo.JallaFen.Api.CANChannels.CANChannel(channel);
-                channelModel.PropertyChanged += CanChannel_PropertyChanged;
+                channelModel.PropertyChanged += CANChannel_PropertyChanged;
                 this.CANChannels[channel] = channelModel;
             }
 
@@ -295,7 +295,7 @@ namespace TorvoTo.JallaFen.App.Models
             this.connectionTimer.Elapsed += ConnectionTimer_Elapsed;
 
             this.updateValuesOnAnalogueInputsOutputsTimer = new System.Timers.Timer(250) { AutoReset = true };
-            this.updateValuesOnAnalogueInputsOutputsTimer.Elapsed += UpdateValuesOnAnalogueInputsOutputsTimer_Elapsed;
+            this.updateValuesOnAnalogueInputsOutputsTimer.Elapsed += AnalogueChannelTimer_Elapsed;
 
             this.stopwatch = new Stopwatch();
 
@@ -303,11 +303,12 @@ namespace TorvoTo.JallaFen.App.Models
             this.FastMessagesStorage.MessageAdded += this.RealTimeFileLoggingController.LogMessage;
             this.SlowMessagesStorage.MessageAdded += this.RealTimeFileLoggingController.LogMessage;
 
-            InitEEPROM();
-            InitRx();
+            UpdateAvailableSENTChannels();
 
             this.SensorDefinitions.CollectionChanged += SensorDefinitions_CollectionChanged;
-            this.SensorDefinitions.ItemPropertyChanged += SensorDefinitions_ItemPropertyChanged;
+            this.SensorDefinitions.ItemPropertyChanged += SensorDefinition_PropertyChanged;
+
+            InitializeCommands();
         }
         #endregion
 
@@ -324,8 +325,8 @@ namespace TorvoTo.JallaFen.App.Models
         }
 
         public void WriteConfigToEEPROM() {
-            this.Connector_SendMessageRequest(new SENTSaveConfigurationRequestMessage());
-            this.CANChannels.Values.ForEach(this.RefreshCANChannelDataSegment);
+            this.SendRequestMessage(new SENTSaveConfigurationRequestMessage());
+            this.CANChannels.Values.ForEach(this.CANChannelSaveToEEPROM);
             this.EepromDirty = false;
         }
         #endregion
