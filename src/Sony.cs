@@ -68,7 +68,7 @@ namespace TorvoTo.JallaFen.App.Models
                     FwVersionMajor = responseMessage.FwVersionMajor;
                     FwVersionMinor = responseMessage.FwVersionMinor;
                     if ((FwVersionMajor < 1 || FwVersionMajor == 1 && FwVersionMinor < 3) && ShowOldDeviceFirmwareNotification)
-                        Task.Run(() => MessageBox.Show("The connected device is running outdated firmware.\nPlease reconnect the device to update."));
+                        Task.Run(() => ShowMessage("The connected device is running outdated firmware.\nPlease reconnect the device to update."));
                     break;
                 case ETHResetConfigurationResponseMessage:
                     Log("Ethernet config has been reset.");
