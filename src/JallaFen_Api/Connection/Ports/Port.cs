@@ -14,12 +14,7 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
     {
         private readonly List<(MessageId MessageId, DateTime Deadline)> pendingRequests = new List<(MessageId, DateTime)>();
         private readonly FrameCodec codec = new FrameCodec();
-        private readonly Timer timeoutTimer;
-
-        protected Port()
-        {
-            timeoutTimer = new Timer(_ => CheckTimeouts(), null, 100, 100);
-        }
+        private Timer timeoutTimer;
 
         public event Action<ResponseMessage> ResponseReceived;
 
@@ -39,7 +34,10 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
         public void Send(RequestMessage message)
         {
             lock (pendingRequests)
+            {
+                timeoutTimer ??= new Timer(_ => CheckTimeouts(), null, 100, 100);
                 pendingRequests.Add((message.MessageId, DateTime.UtcNow + ResponseTimeoutInterval));
+            }
 
             Write(FrameCodec.Encode(message.MessageId, message.GetPayload()));
         }
@@ -68,9 +66,11 @@ namespace TorvoTo.JallaFen.Api.Connection.Ports
 
         protected void OnDisconnected()
         {
-            timeoutTimer.Dispose();
             lock (pendingRequests)
+            {
+                timeoutTimer?.Dispose();
                 pendingRequests.Clear();
+            }
 
             Disconnected?.Invoke();
         }
