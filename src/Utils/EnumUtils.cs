@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
@@ -25,6 +27,15 @@ namespace TorvoTo.JallaFen.App.Utils
         public static T GetDefaultValue<T>() where T : struct, Enum
         {
             return (T)typeof(T).GetCustomAttribute<DefaultValueAttribute>().Value;
+        }
+
+        /// <summary>
+        /// Display names and values of the enum type, the lists the CAN filter converters take
+        /// </summary>
+        public static ObservableCollection<KeyValuePair<string, Enum>> GetKeyValuePairs(Type enumType)
+        {
+            return new ObservableCollection<KeyValuePair<string, Enum>>(Enum.GetValues(enumType).Cast<Enum>()
+                .Select(value => new KeyValuePair<string, Enum>(value.GetDisplayName(), value)));
         }
     }
 }

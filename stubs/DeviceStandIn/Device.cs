@@ -46,8 +46,7 @@ namespace TorvoTo.JallaFen.DeviceStandIn
 
         private static readonly MessageId[] CanSettings =
         {
-            MessageId.RxIdResponse, MessageId.TxIdResponse, MessageId.CANSimpleConfigResponse, MessageId.CANChannelLoggingConfigResponse,
-            MessageId.RxAltMessageIdResponse
+            MessageId.RxIdResponse, MessageId.TxIdResponse, MessageId.CANSimpleConfigResponse, MessageId.RxAltMessageIdResponse
         };
 
         private static readonly MessageId[] EthernetSettings =
@@ -90,7 +89,8 @@ namespace TorvoTo.JallaFen.DeviceStandIn
         }
 
         /// <summary>
-        /// Sends a received fast frame for each running RX channel, and every eighth time a slow frame when the channel has a slow channel
+        /// Sends a received fast frame for each running RX channel, and every eighth time a slow frame when the channel has a slow channel;
+        /// every tenth time these are error frames, received with a wrong CRC
         /// </summary>
         public void SendReceivedFrames()
         {
@@ -103,10 +103,11 @@ namespace TorvoTo.JallaFen.DeviceStandIn
                     if (!running[channel] || configuration[1] != (byte)Direction.RX)
                         continue;
 
+                    var error = frameCounter % 10 == 0;
                     var nibbles = Enumerable.Range(0, configuration[2]).Select(i => (byte)((frameCounter + channel) >> (i * 4) & 0xF)).ToArray();
-                    send(MessageId.SENTReceivedFastResponse, Payload(writer =>
+                    send(error ? MessageId.SENTReceivedFastErrorResponse : MessageId.SENTReceivedFastResponse, Payload(writer =>
                     {
-                        WriteFrameStart(writer, channel, Crc4(nibbles));
+                        WriteFrameStart(writer, channel, Crc4(nibbles), error);
                         writer.Write((byte)(frameCounter & 0x3));
                         writer.Write((byte)0xFF);
                         writer.Write((byte)nibbles.Length);
@@ -118,9 +119,9 @@ namespace TorvoTo.JallaFen.DeviceStandIn
                         continue;
 
                     var data = new[] { (byte)(frameCounter / 8), (byte)channel };
-                    send(MessageId.SENTReceivedSlowResponse, Payload(writer =>
+                    send(error ? MessageId.SENTReceivedSlowErrorResponse : MessageId.SENTReceivedSlowResponse, Payload(writer =>
                     {
-                        WriteFrameStart(writer, channel, Crc4(data));
+                        WriteFrameStart(writer, channel, Crc4(data), error);
                         writer.Write((byte)slowChannelMode);
                         writer.Write(slowChannelMode != SlowChannelMode.Short);
                         writer.Write((byte)(frameCounter / 8 % 16));
@@ -226,8 +227,7 @@ namespace TorvoTo.JallaFen.DeviceStandIn
                         replaying[channel] = true;
                     break;
                 case MessageId.SENTPlaybackProgressResponse:
-                    if (replaying.Contains(true))
-                        playbackPercentage += 25;
+                    playbackPercentage = replaying.Contains(true) ? (byte)(playbackPercentage + 25) : (byte)100;
                     if (playbackPercentage == 100)
                         Array.Clear(replaying);
                     return new[] { playbackPercentage, (byte)LogPlaybackStatus.Ok };
@@ -254,14 +254,14 @@ namespace TorvoTo.JallaFen.DeviceStandIn
             return echo;
         }
 
-        private static void WriteFrameStart(BinaryWriter writer, byte channel, byte crc)
+        private static void WriteFrameStart(BinaryWriter writer, byte channel, byte crc, bool error)
         {
-            writer.Write(false);
+            writer.Write(error);
             writer.Write((byte)Direction.RX);
             writer.Write(channel);
+            writer.Write(error ? (byte)(crc ^ 0xF) : crc);
             writer.Write(crc);
-            writer.Write(crc);
-            writer.Write((byte)FrameErrorType.None);
+            writer.Write((byte)(error ? FrameErrorType.Crc : FrameErrorType.None));
         }
 
         /// <summary>

@@ -77,6 +77,7 @@ namespace TorvoTo.JallaFen.App.Models
             internal void ApplyCANLoggingInfo(object x)
             {
                 outerScope.canChannel.LoggingEnabled = canLoggingInfoResponse.LoggingEnabled;
+                outerScope.canChannel.AcceptChanges();
 
             }
             internal void ApplyConfiguration(object x)

@@ -250,7 +250,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
     private void ShowMessage(string message)
     {
         // MessageBox must be invoked on dispatcher thread
-        this.UiContext.Send( x =>
+        this.UiContext.Post( x =>
         {
             MessageBox.Show(message);
         }, null );

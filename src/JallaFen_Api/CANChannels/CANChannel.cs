@@ -34,7 +34,7 @@ namespace TorvoTo.JallaFen.Api.CANChannels
         }
 
         /// <summary>
-        /// True when the configuration was changed since it was last written
+        /// True when the configuration was changed since it was last read, written or accepted
         /// </summary>
         public bool IsChanged
         {
@@ -52,6 +52,11 @@ namespace TorvoTo.JallaFen.Api.CANChannels
         {
             get => logging;
             set => OnPropertyChanged(ref logging, value);
+        }
+
+        public void AcceptChanges()
+        {
+            IsChanged = false;
         }
 
         public void SetLoggingConfiguration(CANChannelLoggingConfiguration config)
@@ -89,7 +94,7 @@ namespace TorvoTo.JallaFen.Api.CANChannels
         public void WriteLoggingConfiguration(IPort port)
         {
             new CANWriteLoggingInfoRequestMessage { CANChannelId = Id, LoggingEnabled = LoggingEnabled }.SendTo(port);
-            IsChanged = false;
+            AcceptChanges();
         }
 
         public void StartChannel(IPort port)

@@ -18,6 +18,7 @@ namespace TorvoTo.JallaFen.Api.InterfaceConfiguration
         private CANSamplePoint arbitrationSamplePoint;
         private CANDeviceDataBaudRate dataBaudRate;
         private CANSamplePoint dataSamplePoint;
+        private bool writeConfigToEEPROMImmediately;
 
         public CANInterface(IEnumerable<ChannelId> sentChannels)
         {
@@ -63,7 +64,11 @@ namespace TorvoTo.JallaFen.Api.InterfaceConfiguration
         /// <summary>
         /// When true, a write is followed by saving the CAN settings into the device EEPROM
         /// </summary>
-        public bool WriteConfigToEEPROMImmediately { get; set; }
+        public bool WriteConfigToEEPROMImmediately
+        {
+            get => writeConfigToEEPROMImmediately;
+            set => OnPropertyChanged(ref writeConfigToEEPROMImmediately, value);
+        }
 
         public void SetConfiguration(CANConfiguration config)
         {

@@ -60,6 +60,8 @@ namespace TorvoTo.JallaFen.App.Models
             Commands.Add("ToggleForceDACOutput", new DelegateCommand(OnToggleForceSetDACOutputExecute));
             Commands.Add("StopChannelPlaybackCmd", new DelegateCommand(o => StopPlayback((ChannelId)o)));
             Commands.Add("RefreshConnectionsCmd", new DelegateCommand(OnRefreshConnectionsCommandExecute));
+            Commands.Add("ResetChannelLoggingPlaybackCmd", new DelegateCommand(ResetChannelLoggingPlayback));
+            Commands.Add("ReadAllConfigCmd", new DelegateCommand(ReadAllConfigCommand));
         }
         #endregion
     }
