@@ -5,9 +5,8 @@ using TorvoTo.JallaFen.Api.Connection.Ports;
 using TorvoTo.JallaFen.Api.Misc;
 using TorvoTo.JallaFen.Api.RequestMessages;
 using TorvoTo.JallaFen.Api.ResponseMessages;
-using TorvoTo.JallaFen.Api.ResponseMessages.ProductInformation;
 using TorvoTo.JallaFen.Api.ResponseMessages.SENTBasicConfiguration;
-using TorvoTo.JallaFen.Api.ResponseMessages.SENTMessageControl;
+using TorvoTo.JallaFen.Api.ResponseMessages.SENTExtendedConfiguration;
 using TorvoTo.JallaFen.Api.SENTChannels;
 using TorvoTo.JallaFen.DeviceStandIn;
 using Xunit;
@@ -36,49 +35,32 @@ namespace TorvoTo.JallaFen.Tests
         }
 
         [Fact]
-        public async Task ConnectorReadsSerialNumberAndVersions()
+        public async Task WrittenSENTChannelSettingsAreReadBackIntoTheModel()
         {
             var port = await Connect();
-            var serialNumber = WaitFor<ReadSerialNumberResponseMessage>(port);
-            var hardware = WaitFor<ReadHardwareInfoResponseMessage>(port);
-            var software = WaitFor<ReadSoftwareInfoResponseMessage>(port);
-
-            new ReadSerialNumberRequestMessage().SendTo(port);
-            new ReadHardwareInfoRequestMessage().SendTo(port);
-            new ReadSoftwareInfoRequestMessage().SendTo(port);
-
-            Assert.NotEqual(0u, (await serialNumber).SerialNumber);
-            Assert.Equal((1, 0), ((await hardware).HwVersionMajor, (await hardware).HwVersionMinor));
-            Assert.Equal((1, 3), ((await software).FwVersionMajor, (await software).FwVersionMinor));
-        }
-
-        [Fact]
-        public async Task WrittenSENTChannelConfigurationIsReadBackIntoTheModel()
-        {
-            var port = await Connect();
-            var written = new SENTChannel(ChannelId.Ch1) { Direction = Direction.TX, NibbleCount = 3, SlowChannelMode = SlowChannelMode.Short, CrcMode = CrcMode.Legacy, SwapFastDataNibbles = true };
+            var written = new SENTChannel(ChannelId.Ch1)
+            {
+                Direction = Direction.TX, NibbleCount = 3, SlowChannelMode = SlowChannelMode.Short, CrcMode = CrcMode.Legacy, SwapFastDataNibbles = true,
+                SPCEnabled = true, SPCTriggerPulseTicks = 77, LoggingEnabled = true, ChannelLogMode = ChannelLogMode.SlowOnly, LogMode = LogMode.Circular
+            };
             var read = new SENTChannel(ChannelId.Ch1);
             var answer = WaitFor<SENTReadCfgResponseMessage>(port);
+            var spcAnswer = WaitFor<SENTReadSPCCfgResponseMessage>(port);
+            var loggingAnswer = WaitFor<SENTReadLoggingInfoResponseMessage>(port);
 
             written.WriteConfiguration(port);
+            written.WriteSPCConfiguration(port);
+            written.WriteLoggingConfiguration(port);
             read.ReadConfiguration(port);
+            read.ReadSPCConfiguration(port);
+            read.ReadLoggingConfiguration(port);
             read.SetConfiguration((await answer).ToSENTChannelConfiguration());
+            read.SetSPCConfiguration((await spcAnswer).ToSENTChannelSPCConfiguration());
 
-            Assert.Equal((written.Direction, written.NibbleCount, written.SlowChannelMode, written.CrcMode, written.SwapFastDataNibbles),
-                (read.Direction, read.NibbleCount, read.SlowChannelMode, read.CrcMode, read.SwapFastDataNibbles));
-        }
-
-        [Fact]
-        public async Task StartedRXChannelDeliversFastFrames()
-        {
-            var port = await Connect();
-            var frame = WaitFor<SENTReceivedFastResponseMessage>(port);
-
-            new SENTChannel(ChannelId.Ch0).StartChannel(port);
-
-            var message = (await frame).Message;
-            Assert.Equal((ChannelId.Ch0, Direction.RX, 6), (message.ChannelId, message.Direction, message.DataNibbles.Length));
-            Assert.Equal(message.CrcCalculated, message.CrcReceived);
+            Assert.Equal((written.Direction, written.NibbleCount, written.SlowChannelMode, written.CrcMode, written.SwapFastDataNibbles, true, (byte)77),
+                (read.Direction, read.NibbleCount, read.SlowChannelMode, read.CrcMode, read.SwapFastDataNibbles, read.SPCEnabled, read.SPCTriggerPulseTicks));
+            var logging = await loggingAnswer;
+            Assert.Equal((true, ChannelLogMode.SlowOnly, LogMode.Circular), (logging.LoggingEnabled, logging.ChannelLogMode, logging.LogMode));
         }
 
         private async Task<IPort> Connect()

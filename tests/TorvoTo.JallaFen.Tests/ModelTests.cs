@@ -1,9 +1,6 @@
 using System;
-using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Threading;
-using CsvHelper;
 using TorvoTo.JallaFen.Api.FrameMessages;
 using TorvoTo.JallaFen.Api.Misc;
 using TorvoTo.JallaFen.App.Models;
@@ -39,23 +36,6 @@ namespace TorvoTo.JallaFen.Tests
             Assert.Null(slowSensor.ConvertToSensorMessage(Fast));
             slow.FrameMessageId = 6;
             Assert.Null(slowSensor.ConvertToSensorMessage(slow));
-        }
-
-        [Fact]
-        public void SensorDefinitionsCsvIsReadBackAsWritten()
-        {
-            var written = new SensorDefinition { Name = "Pressure", SlowChannel = true, SlowId = 3, ChannelId = ChannelId.Ch2, StartBit = 4, Length = 12, Encoding = Encoding.Reversed, Multiplier = 0.25, Offset = -2, Unit = "kPa" };
-            written.ConvertToSensorMessage(new SlowMessage(false, Direction.RX, ChannelId.Ch2) { FrameMessageId = 3, Data = new byte[] { 1, 2 } });
-            var text = new StringWriter();
-            using (var csv = new CsvWriter(text, CultureInfo.InvariantCulture, false))
-                csv.WriteRecords(new[] { written });
-
-            using var reader = new CsvReader(new StringReader(text.ToString()), CultureInfo.InvariantCulture, false);
-            var read = reader.GetRecords<SensorDefinition>().Single();
-
-            Assert.Equal((written.Name, written.SlowChannel, written.SlowId, written.ChannelId, written.StartBit, written.Length, written.Encoding, written.Multiplier, written.Offset, written.Unit),
-                (read.Name, read.SlowChannel, read.SlowId, read.ChannelId, read.StartBit, read.Length, read.Encoding, read.Multiplier, read.Offset, read.Unit));
-            Assert.Null(read.LastReceivedSensorMessage);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -7,6 +8,7 @@ using TorvoTo.JallaFen.Api.FrameMessages;
 using TorvoTo.JallaFen.Api.Misc;
 using TorvoTo.JallaFen.Api.RequestMessages;
 using TorvoTo.JallaFen.Api.ResponseMessages;
+using TorvoTo.JallaFen.Api.ResponseMessages.SENTBasicConfiguration;
 using TorvoTo.JallaFen.App.Models;
 using TorvoTo.JallaFen.App.Models.ChannelLoggingPlayback;
 using TorvoTo.JallaFen.DeviceStandIn;
@@ -16,7 +18,8 @@ namespace TorvoTo.JallaFen.Tests
 {
     /// <summary>
     /// The view model with the device stand-in as its device. Paths that open a window, or that change a SENT
-    /// channel (its handler shows a message box), need WPF at run time and are tested at the layers under them.
+    /// channel (its handler shows a message box), need WPF at run time and are tested at the layers under them:
+    /// the answers that set a SENT channel's run state are not handed to the view model.
     /// </summary>
     public class ViewModelTests : IDisposable
     {
@@ -155,38 +158,67 @@ namespace TorvoTo.JallaFen.Tests
             channel.StartChannel(viewModel.Port);
 
             await Until(() => channel.LoggingEnabled && viewModel.AnyCANChannelRunning);
+            Assert.False(channel.IsChanged);
             Assert.Contains(viewModel.ConsoleData, line => line.Contains("started"));
             viewModel.Commands["ClearConsoleCmd"].Execute(null);
             Assert.Empty(viewModel.ConsoleData);
         }
 
         [Fact]
-        public async Task PlaybackListsTheDeviceLogsAndEndsByItsProgress()
+        public async Task ReceivedFramesAndErrorFramesReachTheTraceOfTheirChannel()
         {
             await Connect();
+
+            viewModel.Channels[ChannelId.Ch0].StartChannel(viewModel.Port);
+
+            await Until(() => viewModel.FastMessagesStorage.Messages.Any(message => message.IsErrorFrame));
+            var error = viewModel.FastMessagesStorage.Messages.First(message => message.IsErrorFrame);
+            Assert.Equal((ChannelId.Ch0, FrameErrorType.Crc), (error.ChannelId, error.ErrorType));
+            Assert.NotEqual(error.CrcCalculated, error.CrcReceived);
+            Assert.Contains(viewModel.FastMessagesStorage.Messages, message => !message.IsErrorFrame && message.ChannelId == ChannelId.Ch0);
+        }
+
+        [Fact]
+        public async Task PlaybackListsTheDeviceLogsAndEndsWhenItsChannelsAreStopped()
+        {
             var playback = viewModel.ChannelLoggingPlaybackController;
+            playback.RefreshLogFilesList();
+            await Connect();
+            viewModel.Commands["ResetChannelLoggingPlaybackCmd"].Execute(null);
             playback.RefreshLogFilesList();
             await Until(() => playback.LogFileLoadingState == PlaybackControllerLogFileLoadingState.Loaded);
             Assert.NotEmpty(playback.LogFileEntries);
-            viewModel.Port = null;
+            var percents = new List<int>();
+            playback.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(playback.PlaybackPercent))
+                    percents.Add(playback.PlaybackPercent);
+            };
             playback.ChannelPlaybackSelection[ChannelId.Ch1] = true;
 
             playback.StartPlayback(playback.LogFileEntries[0].FileIndex);
-            viewModel.OnResponseReceived(ResponseMessage.Decode(MessageId.SENTPlaybackProgressResponse, new byte[] { 40, (byte)LogPlaybackStatus.Ok }));
-            Assert.Equal((40, PlaybackControllerPlaybackState.PlaybackInProgress), (playback.PlaybackPercent, playback.PlaybackState));
-            viewModel.OnResponseReceived(ResponseMessage.Decode(MessageId.SENTPlaybackProgressResponse, new byte[] { 100, (byte)LogPlaybackStatus.Ok }));
-            Assert.Equal(PlaybackControllerPlaybackState.PlaybackSucceeded, playback.PlaybackState);
+            viewModel.Commands["StopChannelPlaybackCmd"].Execute(ChannelId.Ch1);
+            await Until(() => playback.PlaybackState == PlaybackControllerPlaybackState.PlaybackSucceeded);
+            Assert.Equal(new[] { 100 }, percents);
 
+            viewModel.Port = null;
             playback.StartPlayback(0);
             viewModel.OnResponseReceived(ResponseMessage.Decode(MessageId.SENTPlaybackProgressResponse, new byte[] { 10, (byte)LogPlaybackStatus.Failed }));
             Assert.Equal(PlaybackControllerPlaybackState.PlaybackFailed, playback.PlaybackState);
         }
 
+        /// <summary>
+        /// Does by hand what Connector_PortConnectSucceeded does: that path clears the sensor messages, a collection that names WPF
+        /// </summary>
         private async Task Connect()
         {
             Assert.True(await viewModel.Connector.Connect());
             viewModel.Port = viewModel.Connector.SelectedConnectionInterface.SelectedConnection;
-            viewModel.Port.ResponseReceived += viewModel.OnResponseReceived;
+            viewModel.Port.ResponseReceived += response =>
+            {
+                if (response is not (SENTReadStatusResponseMessage or SENTStartResponseMessage))
+                    viewModel.OnResponseReceived(response);
+            };
         }
 
         private static async Task Until(Func<bool> condition)
