@@ -100,7 +100,8 @@ namespace TorvoTo.JallaFen.App
             {
                 foreach (var property in typeof(T).GetProperties())
                 {
-                    if (property.SetMethod != null && property.SetMethod.IsPublic && property.Name == header[i])
+                    var attribute = property.GetCustomAttributes(false).FirstOrDefault(x => x.GetType() == typeof(CSVSerialize)) as CSVSerialize;
+                    if (property.SetMethod != null && property.SetMethod.IsPublic && (String.IsNullOrWhiteSpace(attribute?.Name) ? property.Name : attribute.Name) == header[i])
                     {
                         keyValuePairs.Add(i, property);
                     }
@@ -145,7 +146,8 @@ namespace TorvoTo.JallaFen.App
             {
                 foreach (var property in typeof(T).GetProperties())
                 {
-                    if (property.SetMethod != null && property.SetMethod.IsPublic && property.Name == header[i])
+                    var attribute = property.GetCustomAttributes(false).FirstOrDefault(x => x.GetType() == typeof(CSVSerialize)) as CSVSerialize;
+                    if (property.SetMethod != null && property.SetMethod.IsPublic && (String.IsNullOrWhiteSpace(attribute?.Name) ? property.Name : attribute.Name) == header[i])
                     {
                         keyValuePairs.Add(i, property);
                     }

@@ -36,6 +36,7 @@ namespace TorvoTo.JallaFen.Tests
             Assert.Null(slowSensor.ConvertToSensorMessage(Fast));
             slow.FrameMessageId = 6;
             Assert.Null(slowSensor.ConvertToSensorMessage(slow));
+            Assert.Null(new SensorDefinition().ConvertToSensorMessage(slow));
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 
 #endregion
 
@@ -32,6 +33,8 @@ public class ObservableRangeCollection<T> : ObservableCollection<T>
 
         foreach (var item in collection) Items.Add(item);
 
+        OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+        OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
         OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
     }
 
@@ -41,6 +44,8 @@ public class ObservableRangeCollection<T> : ObservableCollection<T>
 
         foreach (var item in collection) Items.Remove(item);
 
+        OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+        OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
         OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
     }
 
@@ -56,6 +61,8 @@ public class ObservableRangeCollection<T> : ObservableCollection<T>
         Items.Clear();
         foreach (var item in collection) Items.Add(item);
 
+        OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+        OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
         OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
     }
 

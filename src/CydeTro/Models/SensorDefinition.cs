@@ -118,6 +118,7 @@ public class SensorDefinition : ModelBase
     {
         if (message.IsErrorFrame
             || (SlowChannel && (!(message is SlowMessage m) || (m.FrameMessageId != SlowId)))
+            || (!SlowChannel && (message is SlowMessage))
             || (ChannelId == ChannelId.All) || (message.ChannelId == ChannelId.All)
             || ((ChannelId != ChannelId.Any) && (ChannelId != message.ChannelId)))
             return null;

@@ -189,7 +189,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
                     }
                     writeCSV.WriteRecords(data);
                 }
-            });
+            }).ContinueWith(task => ShowMessage($"Saving data failed. {task.Exception.InnerException}"), TaskContinuationOptions.OnlyOnFaulted);
         }
     }
 

@@ -28,6 +28,7 @@ namespace MS.SENT.Models
 
         public new void AddRange(IEnumerable<T> items)
         {
+            items = new List<T>(items);
             base.AddRange(items);
 
             _list.AddRange(items);
@@ -53,7 +54,10 @@ namespace MS.SENT.Models
 
         private void OnDataReadTimerElapsed()
         {
-            CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, _list));
+            if (BlockUpdateEvents)
+                return;
+
+            CollectionChanged(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, new List<T>(_list)));
 
             _list.Clear();
             OnPropertyChanged("Count");

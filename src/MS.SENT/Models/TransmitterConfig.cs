@@ -30,13 +30,14 @@ namespace MS.SENT.Models
             {
                 if (Enviroment.Current.Format == Format.Hex)
                 {
-                    item.TransformValues(input => int.Parse(input).ToString("X"));
+                    item.TransformValues(input => int.TryParse(input, out var value) ? value.ToString("X") : input);
                 }
                 else
                 {
-                    item.TransformValues(input => int.Parse(input, System.Globalization.NumberStyles.HexNumber).ToString());
+                    item.TransformValues(input => int.TryParse(input, System.Globalization.NumberStyles.HexNumber, null, out var value) ? value.ToString() : input);
                 }
             }
+            DataFormat = Enviroment.Current.Format;
 
             return Frames;
         }

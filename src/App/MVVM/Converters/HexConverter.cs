@@ -27,7 +27,7 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
                 return result;
             }
 
-            return 0;
+            return (uint)0;
         }
     }
 }

@@ -144,7 +144,7 @@ public class RealTimeFileLoggingController : ModelBase, IDisposable
     {
         lock (_loggingStateLock)
         {
-            if (LoggingState != RealTimeFileLoggingState.Disabled)
+            if (LoggingState != RealTimeFileLoggingState.Disabled || _cancellationTokenSource != null)
                 return;
 
             _cancellationTokenSource = new CancellationTokenSource();

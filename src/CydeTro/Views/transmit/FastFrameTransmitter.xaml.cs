@@ -319,11 +319,11 @@ namespace TorvoTo.JallaFen.App.Views.Transmit
         {
             if (fmt == Format.Dec)
             {
-                Frames.ForEach(x => x.TransformValues(input => int.Parse(input, System.Globalization.NumberStyles.HexNumber).ToString()));
+                Frames.ForEach(x => x.TransformValues(input => int.TryParse(input, System.Globalization.NumberStyles.HexNumber, null, out var value) ? value.ToString() : input));
             }
             else if (fmt == Format.Hex)
             {
-                Frames.ForEach(x => x.TransformValues(input => int.Parse(input).ToString("X")));
+                Frames.ForEach(x => x.TransformValues(input => int.TryParse(input, out var value) ? value.ToString("X") : input));
             }
         }
 

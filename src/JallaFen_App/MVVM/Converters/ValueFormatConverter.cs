@@ -63,14 +63,14 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
                         if (byte.TryParse(value.ToString(), out toReturn))
                             return toReturn;
                         else
-                            return 0;
+                            return (byte)0;
 
                     case Format.Hex:
 
                         if (byte.TryParse(value.ToString(), NumberStyles.HexNumber, culture, out toReturn))
                             return toReturn;
                         else
-                            return 0;
+                            return (byte)0;
                     default:
                         throw new Exception(string.Format("Format {0} not specified", Enviroment.Current.Format));
                 }
@@ -84,12 +84,12 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
                         if (ushort.TryParse(value.ToString(), out toReturn))
                             return toReturn;
                         else
-                            return 0;
+                            return (ushort)0;
                     case Format.Hex:
                         if (ushort.TryParse(value.ToString(), NumberStyles.HexNumber, culture, out toReturn))
                             return toReturn;
                         else
-                            return 0;
+                            return (ushort)0;
                     default:
                         throw new Exception(string.Format("Format {0} not specified", Enviroment.Current.Format));
                 }

@@ -58,10 +58,10 @@ namespace MS.SENT.MVVM.Converters
             }
             catch
             {
-                return 255;
+                return (byte)255;
             }
 
-            return 255;
+            return (byte)255;
         }
 
         #endregion
