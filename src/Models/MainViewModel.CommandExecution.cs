@@ -167,10 +167,10 @@ namespace TorvoTo.JallaFen.App.Models
             await Task.Delay(10);
 
             // Update UI
-            (new CANReadStatusRequestMessage() as RequestMessage).SendTo(Port);
+            new CANReadStatusRequestMessage().SendTo(Port);
         }
 
-        private async Task ReadStatusCyclicTimerTickAsync()
+        private async Task LoadConfigurationAndReadStatusAsync()
         {
             SendRequestMessage(new SENTLoadConfigurationRequestMessage());
 

@@ -39,12 +39,12 @@ namespace TorvoTo.JallaFen.App.Models
             Commands.Add("LoadConfigurationsFromFileCmd", new DelegateCommand(_ => LoadConfiguration()));
             Commands.Add("ClearConsoleCmd", new DelegateCommand(ClearConsoleCommand));
             Commands.Add("ReadSENTConfig", new DelegateCommand(ReadAllSPCConfigCommand));
-            Commands.Add("WriteDACConfig", new DelegateCommand(ReadConfigCommandOut));
-            Commands.Add("WriteAllDACConfigs", new DelegateCommand(ReadConfigCommandAllOut));
-            Commands.Add("ReadAllDACConfigs", new DelegateCommand(WriteConfigCommandOut));
-            Commands.Add("WriteADCConfig", new DelegateCommand(ReadConfigCommandIn));
-            Commands.Add("WriteAllADCConfigs", new DelegateCommand(ReadConfigCommandAllIn));
-            Commands.Add("ReadAllADCConfigs", new DelegateCommand(WriteConfigCommandIn));
+            Commands.Add("WriteDACConfig", new DelegateCommand(WriteConfigCommandOut));
+            Commands.Add("WriteAllDACConfigs", new DelegateCommand(WriteConfigCommandAllOut));
+            Commands.Add("ReadAllDACConfigs", new DelegateCommand(ReadConfigCommandAllOut));
+            Commands.Add("WriteADCConfig", new DelegateCommand(WriteConfigCommandIn));
+            Commands.Add("WriteAllADCConfigs", new DelegateCommand(WriteConfigCommandAllIn));
+            Commands.Add("ReadAllADCConfigs", new DelegateCommand(ReadConfigCommandAllIn));
             Commands.Add("ApplyCANConfiguration", new DelegateCommand(WriteCANInterfaceConfig));
             Commands.Add("RestoreCANConfiguration", new DelegateCommand(ReadCANInterfaceConfig));
             Commands.Add("ResetCANConfiguration", new DelegateCommand(ResetCANInterfaceConfig));

@@ -1,5 +1,6 @@
 using DevExpress.Mvvm;
 using TorvoTo.JallaFen.Api;
+using TorvoTo.JallaFen.Api.AnalogueChannels;
 using TorvoTo.JallaFen.Api.CANChannels;
 using TorvoTo.JallaFen.Api.Connection;
 using TorvoTo.JallaFen.Api.Connection.Ports;
@@ -32,7 +33,7 @@ namespace TorvoTo.JallaFen.App.Models
 {
     public partial class MainViewModel : CommandModelBase, IDisposable
     {
-        private sealed partial class ar
+        private sealed partial class ResponseScope
         {
             internal void ReadAnalogueInputConfiguration(AnalogueInputChannelModel analogueChannel)
             {
@@ -64,16 +65,16 @@ namespace TorvoTo.JallaFen.App.Models
             }
         }
 
-        private sealed class at
+        private sealed class ResponseCaseScope
         {
-            public JallaFen.Api.ResponseMessages.DeviceConfigurationCAN.CANReadLoggingInfoResponseMessage canLoggingInfoResponse;
-            public JallaFen.Api.ResponseMessages.SENTBasicConfiguration.SENTReadCfgResponseMessage configurationResponse;
-            public JallaFen.Api.ResponseMessages.SENTBasicConfiguration.SENTReadSPCCfgResponseMessage spcConfigurationResponse;
-            public TorvoTo.JallaFen.Api.ResponseMessages.SENTExtendedConfiguration.SENTReadLoggingInfoResponseMessage loggingInfoResponse;
-            public JallaFen.Api.ResponseMessages.SENTExtendedConfiguration.SENTReadFileCountResponseMessage fileCountResponse;
-            public TorvoTo.JallaFen.Api.ResponseMessages.SENTMessageControl.SENTReceivedFastErrorResponseMessage fastErrorResponse;
-            public TorvoTo.JallaFen.Api.ResponseMessages.SENTMessageControl.SENTReceivedSlowErrorResponseMessage slowErrorResponse;
-            public ar outerScope;
+            public CANReadLoggingInfoResponseMessage canLoggingInfoResponse;
+            public SENTReadCfgResponseMessage configurationResponse;
+            public SENTReadSPCCfgResponseMessage spcConfigurationResponse;
+            public SENTReadLoggingInfoResponseMessage loggingInfoResponse;
+            public SENTReadFileCountResponseMessage fileCountResponse;
+            public SENTReceivedFastErrorResponseMessage fastErrorResponse;
+            public SENTReceivedSlowErrorResponseMessage slowErrorResponse;
+            public ResponseScope outerScope;
             internal void ApplyCANLoggingInfo(object x)
             {
                 outerScope.canChannel.LoggingEnabled = canLoggingInfoResponse.LoggingEnabled;
@@ -118,7 +119,7 @@ namespace TorvoTo.JallaFen.App.Models
             }
         }
 
-        private sealed class au<T> where T : TorvoTo.JallaFen.Api.FrameMessages.Message
+        private sealed class FrameScope<T> where T : Message
         {
             public T message;
             public Func<SensorDefinition, SensorMessage> converter;
@@ -157,7 +158,7 @@ namespace TorvoTo.JallaFen.App.Models
             {
                 foreach ((ChannelId id, SENTChannelModel channel) in Channels)
                 {
-                    if (configuration.TryGetChannelConfiguration(id, out JallaFen.Api.SENTChannels.SENTChannelConfiguration sentChannelConfiguration))
+                    if (configuration.TryGetChannelConfiguration(id, out SENTChannelConfiguration sentChannelConfiguration))
                     {
                         channel.SetConfiguration(sentChannelConfiguration);
                         channel.WriteConfiguration(Port);
@@ -172,7 +173,7 @@ namespace TorvoTo.JallaFen.App.Models
             {
                 foreach ((AnalogueInputChannelId id, AnalogueInputChannelModel channel) in AnalogueInputChannels)
                 {
-                    if (configuration.TryGetChannelConfiguration(id, out JallaFen.Api.AnalogueChannels.AnalogueInputChannelConfiguration analogueInputChannelConfiguration))
+                    if (configuration.TryGetChannelConfiguration(id, out AnalogueInputChannelConfiguration analogueInputChannelConfiguration))
                     {
                         channel.SetConfiguration(analogueInputChannelConfiguration);
                         channel.WriteConfiguration(Port);
@@ -183,7 +184,7 @@ namespace TorvoTo.JallaFen.App.Models
             {
                 foreach ((AnalogueOutputChannelId id, AnalogueOutputChannelModel channel) in AnalogueOutputChannels)
                 {
-                    if (configuration.TryGetChannelConfiguration(id,out JallaFen.Api.AnalogueChannels.AnalogueOutputChannelConfiguration analogueOutputChannelConfiguration))
+                    if (configuration.TryGetChannelConfiguration(id,out AnalogueOutputChannelConfiguration analogueOutputChannelConfiguration))
                     {
                         channel.SetConfiguration(analogueOutputChannelConfiguration);
                         channel.WriteConfiguration(Port);
@@ -242,11 +243,11 @@ namespace TorvoTo.JallaFen.App.Models
                 }
                 foreach ((AnalogueInputChannelId id, AnalogueInputChannelModel channel) in AnalogueInputChannels)
                 {
-                    configuration.AddChannelConfiguration<AnalogueInputChannelId, JallaFen.Api.AnalogueChannels.AnalogueInputChannelConfiguration>(id, channel.GetConfiguration());
+                    configuration.AddChannelConfiguration<AnalogueInputChannelId, AnalogueInputChannelConfiguration>(id, channel.GetConfiguration());
                 }
                 foreach ((AnalogueOutputChannelId id, AnalogueOutputChannelModel channel) in AnalogueOutputChannels)
                 {
-                    configuration.AddChannelConfiguration<AnalogueOutputChannelId, JallaFen.Api.AnalogueChannels.AnalogueOutputChannelConfiguration>(id, channel.GetConfiguration());
+                    configuration.AddChannelConfiguration<AnalogueOutputChannelId, AnalogueOutputChannelConfiguration>(id, channel.GetConfiguration());
                 }
                 Log("Config saving started...");
                 if(await ConfigurationManager.SaveConfigDataContractAsync(configuration, saveFileDialog.FileName))

@@ -66,7 +66,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
         this.SensorDefinitions.ItemPropertyChanged -= this.SensorDefinition_PropertyChanged;
     }
 
-    #region EthernetInterface
+    #region Connection interfaces
 
     void CheckInterfaceAvailability(params InterfaceType[] interfaceTypes)
     {
@@ -89,7 +89,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
 
     #endregion
 
-    #region
+    #region RTC
 
     void UpdateRTCTimeStampProvider()
     {
@@ -101,7 +101,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
     }
     #endregion
 
-    #region Connection
+    #region CRC modes
 
     void UpdateAllowedCrcModeValues()
     {
@@ -298,7 +298,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
     }
     #region SENT channels
 
-    void UpdateAnalogueInputsOutputsPlaybackAcknowledge()
+    void UpdatePlaybackAllowed()
     {
         ChannelLoggingPlaybackController.PlaybackAllowed = AllSENTChannelsStopped;
     }
@@ -348,18 +348,18 @@ public partial class MainViewModel : CommandModelBase, IDisposable
                 InvokePropertyChanged(nameof(AnySENTChannelRunning));
                 InvokePropertyChanged(nameof(AnySENTChannelActive));
                 InvokePropertyChanged(nameof(AllSENTChannelsStopped));
-                UpdateAnalogueInputsOutputsPlaybackAcknowledge();
+                UpdatePlaybackAllowed();
                 break;
             case "Logging":
                 InvokePropertyChanged(nameof(AnySENTChannelLogging));
                 InvokePropertyChanged(nameof(AllSENTChannelsStopped));
-                UpdateAnalogueInputsOutputsPlaybackAcknowledge();
+                UpdatePlaybackAllowed();
                 break;
             case "Replaying":
                 InvokePropertyChanged(nameof(AnySENTChannelReplaying));
                 InvokePropertyChanged(nameof(AnySENTChannelActive));
                 InvokePropertyChanged(nameof(AllSENTChannelsStopped));
-                UpdateAnalogueInputsOutputsPlaybackAcknowledge();
+                UpdatePlaybackAllowed();
                 break;
         }
     }
@@ -435,8 +435,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
     {
         this.Port = Connector.SelectedConnectionInterface.SelectedConnection;
 
-        var port2=this.Port as Port;
-        port2.ResponseTimeout += OnTimeout;
+        ((Port)this.Port).ResponseTimeout += OnTimeout;
         this.Port.ResponseReceived += this.OnResponseReceived;
 
         this.Channels.Values.ForEach(c => c.InitBehavior(this.SendRequestMessage));
@@ -468,7 +467,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
             StartAnalogueChannelsTimer();
 
         // Configuration of the SENT channels: loaded on the device, then read; checked once by the connection timer
-        _ = ReadStatusCyclicTimerTickAsync();
+        _ = LoadConfigurationAndReadStatusAsync();
         this.connectionTimer.Start();
         
         if (this.Port != null)
@@ -493,8 +492,7 @@ public partial class MainViewModel : CommandModelBase, IDisposable
         
         ShowMessage(this.Port?.PortName + " Disconnected.");
         
-        var port2=this.Port as Port;
-        port2.ResponseTimeout -= OnTimeout;
+        ((Port)this.Port).ResponseTimeout -= OnTimeout;
         this.Port.ResponseReceived -= this.OnResponseReceived;
 
         // Reset all channels

@@ -38,7 +38,7 @@ namespace TorvoTo.JallaFen.App.Models
         }
         #endregion
 
-        private void OnFrameReceived<T>(T message, LastMessagesStorage<T> fastMessagesStorage) where T : Message
+        private void OnFrameReceived<T>(T message, LastMessagesStorage<T> messagesStorage) where T : Message
         {
             if (!stopwatch.IsRunning)
             {
@@ -64,7 +64,7 @@ namespace TorvoTo.JallaFen.App.Models
 
             }
 
-            fastMessagesStorage.AddMessage(message);
+            messagesStorage.AddMessage(message);
         }
 
         private void OnTimeout(object sender, MessageId messageId)
@@ -521,7 +521,7 @@ namespace TorvoTo.JallaFen.App.Models
         #endregion
 
         #region --Analog ReadConfigCommand
-        private void ReadConfigCommandOut(object o)
+        private void WriteConfigCommandOut(object o)
         {
             var channelId = (AnalogueOutputChannelId)o;
 
@@ -532,18 +532,18 @@ namespace TorvoTo.JallaFen.App.Models
             }
         }
 
-        private void ReadConfigCommandAllOut(object o)
+        private void WriteConfigCommandAllOut(object o)
         {
             AnalogueOutputChannels.Values.ForEach(channel => channel.WriteConfiguration(Port));
             EepromDirty = true;
         }
 
-        private void WriteConfigCommandOut(object o)
+        private void ReadConfigCommandAllOut(object o)
         {
             AnalogueOutputChannels.Values.ForEach(AnalogueOutputChannelReadConfig);
         }
 
-        private void ReadConfigCommandIn(object o)
+        private void WriteConfigCommandIn(object o)
         {
             var channelId = (AnalogueInputChannelId)o;
 
@@ -554,13 +554,13 @@ namespace TorvoTo.JallaFen.App.Models
             }
         }
 
-        private void ReadConfigCommandAllIn(object o)
+        private void WriteConfigCommandAllIn(object o)
         {
             AnalogueInputChannels.Values.ForEach(channel => channel.WriteConfiguration(Port));
             EepromDirty = true;
         }
 
-        private void WriteConfigCommandIn(object o)
+        private void ReadConfigCommandAllIn(object o)
         {
             AnalogueInputChannels.Values.ForEach(AnalogueInputChannelReadConfig);
         }

@@ -43,7 +43,7 @@ namespace TorvoTo.JallaFen.App.Models
 { 
     public partial class MainViewModel : CommandModelBase, IDisposable
     {
-        private sealed partial class ar
+        private sealed partial class ResponseScope
         {
             public MainViewModel viewModel;
             public ResponseMessage response;
@@ -53,7 +53,7 @@ namespace TorvoTo.JallaFen.App.Models
 
         public void OnResponseReceived(ResponseMessage response)
         {
-            var scope = new ar { viewModel = this, response = response };
+            var scope = new ResponseScope { viewModel = this, response = response };
             switch (response)
             {
                 case ReadSerialNumberResponseMessage responseMessage:
@@ -133,7 +133,7 @@ namespace TorvoTo.JallaFen.App.Models
                     if (CANChannels.TryGetValue(responseMessage.CANChannelId, out CANChannel channel))
                     {
                         scope.canChannel = channel;
-                        UiContext.Send(new at { outerScope = scope, canLoggingInfoResponse = responseMessage }.ApplyCANLoggingInfo, default);
+                        UiContext.Send(new ResponseCaseScope { outerScope = scope, canLoggingInfoResponse = responseMessage }.ApplyCANLoggingInfo, default);
                     }
                     break;
                 case CANWriteLoggingInfoResponseMessage responseMessage:
@@ -177,7 +177,7 @@ namespace TorvoTo.JallaFen.App.Models
                     if (Channels.TryGetValue(responseMessage.ChannelId, out SENTChannelModel sentChannel))
                     {
                         scope.sentChannel = sentChannel;
-                        UiContext.Send(new at { outerScope = scope, configurationResponse = responseMessage }.ApplyConfiguration, default);
+                        UiContext.Send(new ResponseCaseScope { outerScope = scope, configurationResponse = responseMessage }.ApplyConfiguration, default);
                     }
                     break;
                 case SENTWriteCfgResponseMessage responseMessage:
@@ -187,7 +187,7 @@ namespace TorvoTo.JallaFen.App.Models
                     if (Channels.TryGetValue(responseMessage.ChannelId, out sentChannel))
                     {
                         scope.sentChannel = sentChannel;
-                        UiContext.Send(new at { outerScope = scope, spcConfigurationResponse = responseMessage }.ApplySPCConfiguration, default);
+                        UiContext.Send(new ResponseCaseScope { outerScope = scope, spcConfigurationResponse = responseMessage }.ApplySPCConfiguration, default);
                     }
                     break;
                 case SENTWriteSPCCfgResponseMessage responseMessage:
@@ -323,7 +323,7 @@ namespace TorvoTo.JallaFen.App.Models
                     if (Channels.TryGetValue(responseMessage.ChannelId, out SENTChannelModel loggingChannel))
                     {
                         scope.sentChannel = loggingChannel;
-                        UiContext.Send(new at { outerScope = scope, loggingInfoResponse = responseMessage }.ApplyLoggingInfo, default);
+                        UiContext.Send(new ResponseCaseScope { outerScope = scope, loggingInfoResponse = responseMessage }.ApplyLoggingInfo, default);
                     }
                     break;
                 case SENTWriteLoggingInfoResponseMessage responseMessage:
@@ -336,7 +336,7 @@ namespace TorvoTo.JallaFen.App.Models
                     Log("SENT channel playback started successfully");
                     break;
                 case SENTReadFileCountResponseMessage responseMessage:
-                    UiContext.Send(new at { outerScope = scope, fileCountResponse = responseMessage }.ApplyFileCount, default);
+                    UiContext.Send(new ResponseCaseScope { outerScope = scope, fileCountResponse = responseMessage }.ApplyFileCount, default);
                     break;
                 case SENTPlaybackProgressResponseMessage responseMessage:
                     ChannelLoggingPlaybackController.PlaybackPercent = responseMessage.Percentage;
@@ -364,10 +364,10 @@ namespace TorvoTo.JallaFen.App.Models
                     UiContext.Send(scope.ReadSlowMessages, default);
                     break;
                 case SENTReceivedFastErrorResponseMessage responseMessage:
-                    UiContext.Send(new at { outerScope = scope, fastErrorResponse = responseMessage }.ReadFastErrorMessages, default);
+                    UiContext.Send(new ResponseCaseScope { outerScope = scope, fastErrorResponse = responseMessage }.ReadFastErrorMessages, default);
                     break;
                 case SENTReceivedSlowErrorResponseMessage responseMessage:
-                    UiContext.Send(new at { outerScope = scope, slowErrorResponse = responseMessage }.ReadSlowErrorMessages, default);
+                    UiContext.Send(new ResponseCaseScope { outerScope = scope, slowErrorResponse = responseMessage }.ReadSlowErrorMessages, default);
                     break;
                 case GeneralErrorResponseMessage responseMessage:
                     Log(responseMessage.ErrorDescription);

@@ -62,7 +62,7 @@ namespace TorvoTo.JallaFen.App.Models
 
         public Dictionary<ChannelId , SENTChannelModel> Channels { get; }
 
-        public Dictionary<CANChannelId , TorvoTo.JallaFen.Api.CANChannels.CANChannel> CANChannels { get; }
+        public Dictionary<CANChannelId , CANChannel> CANChannels { get; }
 
         public Dictionary<AnalogueInputChannelId , AnalogueInputChannelModel> AnalogueInputChannels { get; }
 
@@ -76,7 +76,7 @@ namespace TorvoTo.JallaFen.App.Models
 
         public ObservableCollection<KeyValuePair<string , ChannelId?>> AvailableTXSENTChannels { get; }
 
-        public Api.InterfaceConfiguration.CANInterface CANInterface { get; private set; }
+        public CANInterface CANInterface { get; private set; }
 
         public EthernetInterface EthernetInterface { get; }
 
@@ -230,7 +230,7 @@ namespace TorvoTo.JallaFen.App.Models
             sensorsViewType = EnumUtils.GetDefaultValue<SensorsViewType>();
             ConsoleData = new(new List<string>());
             Channels = new Dictionary<ChannelId , SENTChannelModel>();
-            CANChannels = new Dictionary<CANChannelId , TorvoTo.JallaFen.Api.CANChannels.CANChannel>();
+            CANChannels = new Dictionary<CANChannelId , CANChannel>();
             AnalogueInputChannels = new Dictionary<AnalogueInputChannelId , AnalogueInputChannelModel>();
             AnalogueOutputChannels = new Dictionary<AnalogueOutputChannelId , AnalogueOutputChannelModel>();
             RTCTimeStampProvider = new RTCTimeStampProvider();
@@ -268,11 +268,11 @@ namespace TorvoTo.JallaFen.App.Models
             this.ChannelLoggingPlaybackController.SendMessageRequest += SendRequestMessage;
             this.RTCTimeStampProvider.SendMessageRequest += SendRequestMessage;
 
-            this.CANInterface = new Api.InterfaceConfiguration.CANInterface(channels);
+            this.CANInterface = new CANInterface(channels);
             var canChannels = new CANChannelId[] { CANChannelId.Ch0 };
 
             foreach (var channel in canChannels) {
-                var channelModel = new TorvoTo.JallaFen.Api.CANChannels.CANChannel(channel);
+                var channelModel = new CANChannel(channel);
                 channelModel.PropertyChanged += CANChannel_PropertyChanged;
                 this.CANChannels[channel] = channelModel;
             }
