@@ -20,9 +20,7 @@ namespace TorvoTo.JallaFen.App
         {
             List<CSVProperty> properties = new List<CSVProperty>();
 
-            var type = typeof(T);
-            var properties1 = type.GetProperties();
-            foreach (var property in properties1)
+            foreach (var property in typeof(T).GetProperties())
             {
                 CSVSerialize attribute = property.GetCustomAttributes(false)
                     .FirstOrDefault(x => x.GetType() == typeof(CSVSerialize)) as CSVSerialize;
@@ -53,13 +51,11 @@ namespace TorvoTo.JallaFen.App
             }
         }
 
-        public static async Task SerializeAsyncs<T>(StreamWriter writer, IEnumerable<T> data)
+        public static async Task SerializeAsync<T>(StreamWriter writer, IEnumerable<T> data)
         {
             List<CSVProperty> properties = new List<CSVProperty>();
 
-            var type = typeof(T);
-            var properties1 = type.GetProperties();
-            foreach (var property in properties1)
+            foreach (var property in typeof(T).GetProperties())
             {
                 CSVSerialize attribute = property.GetCustomAttributes(false)
                     .FirstOrDefault(x => x.GetType() == typeof(CSVSerialize)) as CSVSerialize;

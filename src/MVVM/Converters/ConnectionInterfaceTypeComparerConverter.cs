@@ -11,15 +11,13 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture) 
         {
-            object comparerVale = parameter;
-
-            if (!(value is IConnectionInterface testValue) || !(comparerVale is InterfaceType comparerVale1))
+            if (!(value is IConnectionInterface testValue) || !(parameter is InterfaceType interfaceType))
                 return false;
 
-            if (comparerVale1.HasAttribute<InternalUsageAttribute>())
+            if (interfaceType.HasAttribute<InternalUsageAttribute>())
                 return false;
 
-            return testValue?.InterfaceType == comparerVale1;
+            return testValue?.InterfaceType == interfaceType;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

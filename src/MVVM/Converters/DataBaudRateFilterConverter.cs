@@ -27,9 +27,9 @@ namespace TorvoTo.JallaFen.App.MVVM.Converters
 
             foreach (KeyValuePair<string, Enum> item in dataBaudRates)
             {
-                if (!(item.Value is CANDeviceDataBaudRate inputValue2))
+                if (!(item.Value is CANDeviceDataBaudRate dataBaudRate))
                     return Binding.DoNothing;
-                if (!notAllowedDataBaudRates.Contains(inputValue2))
+                if (!notAllowedDataBaudRates.Contains(dataBaudRate))
                     outputValue.Add(item);
             }
 

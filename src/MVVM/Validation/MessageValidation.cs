@@ -54,12 +54,12 @@ namespace TorvoTo.JallaFen.App.MVVM.Validation
                 {
                     case Format.Dec:
                         if (ushort.TryParse(value.ToString(), out ushort decValue))
-                            return Def(decValue);
+                            return ValidateRange(decValue);
                         return new ValidationResult(false, "Value " + value + " is not valid.");
                     
                     case Format.Hex:
                         if (ushort.TryParse(value.ToString(), NumberStyles.HexNumber, cultureInfo, out ushort hexValue))
-                            return Def(hexValue);
+                            return ValidateRange(hexValue);
                         return new ValidationResult(false, "Value " + value + " is not valid.");
                     
                     default:
@@ -70,10 +70,10 @@ namespace TorvoTo.JallaFen.App.MVVM.Validation
             return ValidationResult.ValidResult;
         }
 
-        private ValidationResult Def(ushort convinientValue)
+        private ValidationResult ValidateRange(ushort value)
         {
-            if (convinientValue >= Min)
-                if (convinientValue <= Max)
+            if (value >= Min)
+                if (value <= Max)
                     return ValidationResult.ValidResult;
                 else
                     return new ValidationResult(false, $"Value must be less then or equal to {Max}.");

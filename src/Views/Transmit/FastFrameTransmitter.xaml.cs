@@ -407,7 +407,7 @@ namespace TorvoTo.JallaFen.App.Views.Transmit
 
         }
 
-        private void Button_Click_5(object sender, RoutedEventArgs e)
+        private void RemoveFrame_Click(object sender, RoutedEventArgs e)
         {
             var row = FrameGrid.SelectedItem as FrameTemplate;
 

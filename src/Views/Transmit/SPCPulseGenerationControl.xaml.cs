@@ -57,12 +57,12 @@ namespace TorvoTo.JallaFen.App.Views.Transmit
             data.SendTo(MainViewModel.Instance.Port);
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void Configure_Click(object sender, RoutedEventArgs e)
         {
             this.ConfigureAutodetectSSM(this.SPCRXMode);
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void Reset_Click(object sender, RoutedEventArgs e)
         {
             this.ConfigureAutodetectSSM(SPCRXMode.Disabled);
         }
